@@ -271,29 +271,26 @@ namespace MelsaVo.Core.Models
                 c.Name = Path.GetFileNameWithoutExtension(csvPath);
                 c.FilePath = csvPath;
                 c.DefaultSlaveAddress = 1;
-                bool headerSkipped = false;
                 foreach (var line in lines)
                 {
                     var trimmed = line.Trim();
                     if (string.IsNullOrWhiteSpace(trimmed)) continue;
                     if (trimmed.StartsWith("莫迪康功能码：", StringComparison.OrdinalIgnoreCase))
                     {
-                        if (byte.TryParse(trimmed.Substring(15).Trim(), out byte d) && d > 0)
+                        if (byte.TryParse(trimmed.Substring("莫迪康功能码：".Length).Trim(), out byte d) && d > 0)
                             c.DefaultSlaveAddress = d;
                         continue;
                     }
                     if (trimmed.StartsWith("温控器：", StringComparison.OrdinalIgnoreCase))
                     {
-                        var e = trimmed.Substring(6).Trim();
+                        var e = trimmed.Substring("温控器：".Length).Trim();
                         if (!string.IsNullOrWhiteSpace(e))
                             c.Name = e;
                         continue;
                     }
-                    // Column-title rows are skipped by their prefix. The first other row is also
-                    // dropped as a header, so the first data row after the two metadata lines must
-                    // not be a register.
+                    // Column-title rows are skipped by their prefix; any other row that is not a
+                    // register is dropped by ParseLine.
                     if (trimmed.StartsWith("功能码")) continue;
-                    if (!headerSkipped) { headerSkipped = true; continue; }
 
                     var f = ParseLine(trimmed);
                     if (f != null) c.Registers.Add(f);
@@ -360,7 +357,7 @@ namespace MelsaVo.Core.Models
         /// quote inside a quoted field yields one literal quote. For example a,"b,""c""",d gives a
         /// / b,"c" / d.
         /// </summary>
-        private static List<string> SplitCsvLine(string line)
+        internal static List<string> SplitCsvLine(string line)
         {
             var result = new List<string>();
             bool inQuote = false;
@@ -392,7 +389,7 @@ namespace MelsaVo.Core.Models
         /// A value is quoted only when it holds a comma, a quote or a newline. Embedded quotes are
         /// doubled so SplitCsvLine can restore them.
         /// </summary>
-        private static string EscapeCsv(string value)
+        internal static string EscapeCsv(string value)
         {
             if (string.IsNullOrEmpty(value)) return "";
             if (value.Contains(",") || value.Contains("\"") || value.Contains("\n"))

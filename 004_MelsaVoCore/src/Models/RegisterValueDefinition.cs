@@ -19,7 +19,7 @@ public sealed class RegisterValueDefinition
     /// Long spellings collapse to short codes, so "UNSIGNED32BIT" becomes "U32"; anything else is
     /// rejected.
     /// </summary>
-    public static string NormalizeType(string type) { var t=(type??"").Trim().ToUpperInvariant().Replace("32BIT","32").Replace("SIGNED","S").Replace("UNSIGNED","U"); return new[]{"S16","U16","S32","U32","S48","U48","S64","U64","F32","F64"}.Contains(t)?t:throw new FormatException("invalid valueType "+type); }
+    public static string NormalizeType(string type) { var t=(type??"").Trim().ToUpperInvariant().Replace("32BIT","32").Replace("UNSIGNED","U").Replace("SIGNED","S"); return new[]{"S16","U16","S32","U32","S48","U48","S64","U64","F32","F64"}.Contains(t)?t:throw new FormatException("invalid valueType "+type); }
     public ushort[] Encode(string text)
     {
         ulong raw; string s=(text??"").Trim(); int bits=Count*16;

@@ -1,0 +1,11 @@
+namespace MelsaVo.Core.Models
+{
+    public enum TemplateFileStatus
+    {
+        Success,
+        IoError,
+        InvalidFormat,
+        Busy,
+        AccessDenied
+    }
+}
