@@ -19,7 +19,7 @@ namespace MelsaVo.Protocols.DLT698.Apdu
         /// </returns>
         public Dlt698ApduMessage Parse(byte[] apduBytes)
         {
-            // Eight bytes is the minimum: service code, PIID, a skipped byte, a four-byte OAD,
+            // Eight bytes is the minimum: service code, a skipped byte, PIID, a four-byte OAD,
             // then the access result. Shorter input returns null rather than a message.
             if (apduBytes == null || apduBytes.Length < 8)
             {
@@ -91,7 +91,7 @@ namespace MelsaVo.Protocols.DLT698.Apdu
 
                 ServiceCode = serviceCode,
 
-                Piid = apduBytes[1],
+                Piid = apduBytes[2],
 
                 OadBytes = oadBytes,
 
