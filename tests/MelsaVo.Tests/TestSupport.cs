@@ -47,6 +47,9 @@ namespace MelsaVo.Tests
         public void Dispose()
         {
             try { _socat.Kill(); _socat.WaitForExit(2000); } catch { }
+            // Killed socat cannot remove its links itself.
+            File.Delete(PortA);
+            File.Delete(PortB);
         }
     }
 
