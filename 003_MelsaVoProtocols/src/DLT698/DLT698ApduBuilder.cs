@@ -158,9 +158,7 @@ namespace MelsaVo.Protocols.DLT698
 
             // bool2: 2升级完成自动重启
             bool autoRestart = GetParameterValue(parameters, DataFormatConstants.AutoRestartParam, false);
-            // The flag is written inverted: true emits the BooleanFalse constant and false emits
-            // BooleanTrue, unlike the three booleans around it.
-            apdu += autoRestart ? DataFormatConstants.BooleanFalse : DataFormatConstants.BooleanTrue;
+            apdu += autoRestart ? DataFormatConstants.BooleanTrue : DataFormatConstants.BooleanFalse;
 
             // bool3: 3主动重连标志/归档内存文件
             bool reconnectFlag = GetParameterValue(parameters, DataFormatConstants.ReconnectFlagParam, false);
@@ -184,7 +182,7 @@ namespace MelsaVo.Protocols.DLT698
             }
             else
             {
-                apdu += DataFormatConstants.Integer + heartbeat.ToString(DataFormatConstants.HexFormat);
+                apdu += heartbeat.ToString(DataFormatConstants.HexFormat);
             }
             apdu += DataFormatConstants.DataSeparator;
 

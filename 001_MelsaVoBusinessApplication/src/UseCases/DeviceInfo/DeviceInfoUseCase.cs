@@ -125,11 +125,11 @@ namespace MelsaVo.Business.Application.UseCases.DeviceInfo
                     snapshot.F001Status = DLT698ApduBuilder.ParseF001TransferStatus(apduBytes, 7);
                     break;
                 case 0x2000:
-                    // Voltage is decoded from offset 3, while the other cases use offset 7.
+                    // Voltage and current are decoded from offset 3, the other cases from offset 7.
                     snapshot.InverterInfo = MergeDictionaries(snapshot.InverterInfo, FormatDictionary(DLT698ApduBuilder.ParseVoltageResponse(apduBytes, 3), "E{0} 终端主要相电压"));
                     break;
                 case 0x2001:
-                    snapshot.InverterInfo = MergeDictionaries(snapshot.InverterInfo, FormatDictionary(DLT698ApduBuilder.ParseCurrentResponse(apduBytes, 7), "E{0} 终端主要相电流"));
+                    snapshot.InverterInfo = MergeDictionaries(snapshot.InverterInfo, FormatDictionary(DLT698ApduBuilder.ParseCurrentResponse(apduBytes, 3), "E{0} 终端主要相电流"));
                     break;
                 case 0x4820:
                     snapshot.InverterInfo = MergeDictionaries(snapshot.InverterInfo, FormatDictionary((Dictionary<string, object>)DLT698ApduBuilder.ParseInverterInfoResponse(apduBytes, 7)));
@@ -191,7 +191,7 @@ namespace MelsaVo.Business.Application.UseCases.DeviceInfo
                 Dlt698ApduMessage nestedMessage = new Dlt698ApduMessage
                 {
                     RawApdu = apduBytes,
-                    ServiceType = apduBytes[1] == 0x02 ? Dlt698ServiceType.GetResponse : Dlt698ServiceType.GetConfirm,
+                    ServiceType = apduBytes[1] == 0x02 ? Dlt698ServiceType.GetResponseList : Dlt698ServiceType.GetResponseNormal,
                     ServiceCode = apduBytes[0],
                     Piid = apduBytes[2],
                     OadBytes = oadBytes,

@@ -53,7 +53,7 @@ namespace MelsaVo.Business.Application.UseCases.LocalUpgrade
             // answered, SendFrameWithRetry throws and no file block is read.
             byte[] initialApdu = DLT698ApduBuilder.BuildFileUploadRequest(
                 request.FileName,
-                null,
+                request.FilePath,
                 fileSize,
                 request.PacketSize,
                 0,
