@@ -686,8 +686,9 @@ namespace MelsaVo.Protocols.DLT698
                 i++; // 读取Result字节
 
                 // Data格式: 01 N 05 XX XX XX XX (多相) 或 05 XX XX XX XX (单相)
-                if (data[i++] == 0x01) // array
+                if (data[i] == 0x01) // array
                 {
+                    i++;
                     int count = data[i++];
 
                     for (int j = 0; j < count; j++)

@@ -43,8 +43,9 @@ namespace MelsaVo.Tests.Business
             Assert.Equal("000000000001", list.Address);
             Assert.Equal("V1.0", list.ManufacturerInfo["Module"]);
 
-            // Current (2001) is read like voltage: a one-phase array of 2.000 A.
+            // Current (2001) is read like voltage: a one-phase array, or a single value, of 2.000 A.
             Assert.Equal("2", useCase.ParseFrame(Frame("85 01 01 20 01 02 00 01 01 01 05 00 00 07 D0 00 00")).InverterInfo.Values.Single());
+            Assert.Equal("2", useCase.ParseFrame(Frame("85 01 01 20 01 02 00 01 05 00 00 07 D0 00 00")).InverterInfo.Values.Single());
         }
 
         [Fact]
