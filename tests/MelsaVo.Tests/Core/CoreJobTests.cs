@@ -106,6 +106,23 @@ namespace MelsaVo.Tests.Core
             Assert.Throws<FormatException>(() => s16.Encode("40000"));
         }
 
+        [Fact]
+        public void FrameCheckSequenceIsCrc16X25()
+        {
+            byte[] data = System.Text.Encoding.ASCII.GetBytes("123456789");
+            Assert.Equal(0x906E, HexConverter.CalculateFcs16(data, 0, data.Length));
+        }
+
+        [Fact]
+        public void ModbusRequestsWithBadCrcOrByteCountAreInvalid()
+        {
+            Assert.False(ModbusFrame.Parse(HexConverter.HexStringToByteArray("01 03 00 0A")).IsValid);
+            Assert.False(ModbusFrame.Parse(HexConverter.HexStringToByteArray("01 03 00 0A 00 02 00 00")).IsValid);
+            var badCount = ModbusFrame.Parse(HexConverter.HexStringToByteArray(WithCrc("01 10 00 0B 00 02 03 11 11 22")));
+            Assert.False(badCount.IsValid);
+            Assert.False(string.IsNullOrEmpty(badCount.ErrorMessage));
+        }
+
         internal static string Exchange(ExternalDeviceManager master, string hex)
         {
             string reply = master.SendAndWaitResponse(hex, 2000, out string error);
