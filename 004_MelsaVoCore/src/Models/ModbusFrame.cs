@@ -80,22 +80,12 @@ namespace MelsaVo.Core.Models
 
         public static byte[] BuildWriteSingleResponse(byte slave, ushort address, ushort value)
         {
-            var body = new byte[6];
-            body[0] = slave;
-            body[1] = (byte)ModbusFunctionCode.WriteSingleRegister;
-            WriteUInt16(body, 2, address);
-            WriteUInt16(body, 4, value);
-            return AppendCrc(body);
+            return BuildWriteEcho(slave, ModbusFunctionCode.WriteSingleRegister, address, value);
         }
 
         public static byte[] BuildWriteMultipleResponse(byte slave, ushort startAddress, ushort quantity)
         {
-            var body = new byte[6];
-            body[0] = slave;
-            body[1] = (byte)ModbusFunctionCode.WriteMultipleRegisters;
-            WriteUInt16(body, 2, startAddress);
-            WriteUInt16(body, 4, quantity);
-            return AppendCrc(body);
+            return BuildWriteEcho(slave, ModbusFunctionCode.WriteMultipleRegisters, startAddress, quantity);
         }
 
         public static byte[] BuildExceptionResponse(byte slave, byte functionCode, byte exceptionCode)
@@ -106,6 +96,19 @@ namespace MelsaVo.Core.Models
         public static string ToHexString(byte[] data)
         {
             return HexConverter.ByteArrayToHexString(data, " ");
+        }
+
+        /// <summary>
+        /// A write is answered with its address and its value or quantity.
+        /// </summary>
+        private static byte[] BuildWriteEcho(byte slave, ModbusFunctionCode functionCode, ushort address, ushort word)
+        {
+            var body = new byte[6];
+            body[0] = slave;
+            body[1] = (byte)functionCode;
+            WriteUInt16(body, 2, address);
+            WriteUInt16(body, 4, word);
+            return AppendCrc(body);
         }
 
         private ModbusFrame Invalid(string message)
