@@ -309,7 +309,7 @@ namespace App.Tiers
 
         private void OnStart(object sender, EventArgs e)
         {
-            if (_selected == null || !ApplySerialSettings())
+            if (_selected == null || (!_selected.IsActive && !ApplySerialSettings()))
             {
                 return;
             }
@@ -569,6 +569,7 @@ namespace App.Tiers
             {
                 Dock = DockStyle.Fill,
                 Multiline = multiline,
+                AcceptsReturn = multiline,
                 Height = multiline ? 80 : 24,
                 ScrollBars = multiline ? ScrollBars.Vertical : ScrollBars.None,
                 BorderStyle = BorderStyle.FixedSingle,
