@@ -94,8 +94,10 @@ namespace MelsaVo.Tests.App
             }));
             Assert.False(session.SendRequestAndAwaitResponse("01 02 03", "echo", out _, out string message));
             Assert.Equal(StringDecoder.LoadString250(), message);
+            Assert.Equal("Closed", session.GetDisplayRows()[0].Hint);
 
             Assert.True(session.Start(out message), message);
+            Assert.Equal("Open", session.GetDisplayRows()[0].Hint);
             var peer = Track(pair.OpenPeer());
             var echo = Task.Run(() =>
             {

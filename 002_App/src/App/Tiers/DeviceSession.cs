@@ -459,7 +459,7 @@ namespace App.Tiers
                 new ItemDetails
                 {
                     Label = "Serial source state",
-                    Hint = "Open",
+                    Hint = _device?.IsOpen == true ? "Open" : "Closed",
                     Tooltip = "Connection state"
                 },
 
