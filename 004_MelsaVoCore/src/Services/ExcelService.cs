@@ -118,7 +118,7 @@ namespace MelsaVo.Core.Services
             }
         }
 
-        public void SetCellValue(int row, int column, object value)
+        public bool SetCellValue(int row, int column, object value)
         {
             if (!IsOpen || range == null)
                 throw new InvalidOperationException("No Excel file is currently open");
@@ -128,14 +128,16 @@ namespace MelsaVo.Core.Services
                 Range cell = range.Cells[row, column];
                 cell.Value2 = value;
                 Marshal.ReleaseComObject(cell);
+                return true;
             }
             catch (Exception ex)
             {
                 Console.WriteLine("Error setting cell value: " + ex.Message);
+                return false;
             }
         }
 
-        public void SaveWorkbook()
+        public bool SaveWorkbook()
         {
             if (!IsOpen || workbook == null)
                 throw new InvalidOperationException("No Excel file is currently open");
@@ -143,10 +145,12 @@ namespace MelsaVo.Core.Services
             try
             {
                 workbook.Save();
+                return true;
             }
             catch (Exception ex)
             {
                 Console.WriteLine("Error saving workbook: " + ex.Message);
+                return false;
             }
         }
 

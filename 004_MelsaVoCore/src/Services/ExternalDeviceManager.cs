@@ -329,10 +329,11 @@ namespace MelsaVo.Core.Services
 
         private static StopBits ParseStopBits(string v)
         {
-            // An empty value or any unrecognised text falls back to One.
+            // An empty value, "0" (SerialPort does not accept StopBits.None) or any unrecognised
+            // text falls back to One.
             if (string.IsNullOrWhiteSpace(v)) return StopBits.One;
             var s = v.Trim();
-            if (s == "0") return StopBits.None;
+            if (s == "0") return StopBits.One;
             if (s == "1") return StopBits.One;
             if (s == "1.5") return StopBits.OnePointFive;
             if (s == "2") return StopBits.Two;

@@ -256,10 +256,11 @@ namespace MelsaVo.Core.Services
             byte[] responseFrame = BuildResponseFrameFunc != null ? BuildResponseFrameFunc(responseApdu, addressField) : null;
 
             // Send the response frame back to the master
+            bool sent = false;
+            string err = null;
             if (responseFrame != null && _port != null && _port.IsOpen)
             {
-                string err;
-                _port.SendHex(HexConverter.ByteArrayToHexString(responseFrame, StringTable.EncodedString049()), out err);
+                sent = _port.SendHex(HexConverter.ByteArrayToHexString(responseFrame, StringTable.EncodedString049()), out err);
             }
 
             TransactionCompleted?.Invoke(new MeterTransaction
@@ -268,10 +269,10 @@ namespace MelsaVo.Core.Services
                 RequestHex = requestHex,
                 RequestApdu = requestApdu,
                 ResponseHex = responseFrame != null ? HexConverter.ByteArrayToHexString(responseFrame, StringTable.EncodedString049()) : StringTable.EncodedString111(),
-                Success = true,
+                Success = sent,
                 Matched = true,
                 MatchedEntry = entry,
-                MatchedDescription = entry.Description
+                MatchedDescription = sent ? entry.Description : entry.Description + " " + err
             });
         }
 
@@ -311,10 +312,11 @@ namespace MelsaVo.Core.Services
                 return;
             }
 
+            bool sent = false;
+            string err = null;
             if (_port != null && _port.IsOpen)
             {
-                string err;
-                _port.SendHex(HexConverter.ByteArrayToHexString(responseFrame, StringTable.EncodedString049()), out err);
+                sent = _port.SendHex(HexConverter.ByteArrayToHexString(responseFrame, StringTable.EncodedString049()), out err);
             }
 
             TransactionCompleted?.Invoke(new MeterTransaction
@@ -322,10 +324,10 @@ namespace MelsaVo.Core.Services
                 Timestamp = DateTime.Now,
                 RequestHex = requestHex,
                 ResponseHex = HexConverter.ByteArrayToHexString(responseFrame, StringTable.EncodedString049()),
-                Success = true,
+                Success = sent,
                 Matched = true,
                 MatchedEntry = entry,
-                MatchedDescription = entry.Description
+                MatchedDescription = sent ? entry.Description : entry.Description + " " + err
             });
         }
 

@@ -343,19 +343,19 @@ namespace MelsaVo.Core.Services
             }
 
             // Send response back to master
+            bool sent = false;
+            string err = null;
             if (response != null && _port != null && _port.IsOpen)
             {
-                string err;
-                // A send error is ignored, so the exchange is reported as successful whenever a
-                // reply was built, even if the write to the port failed.
-                _port.SendHex(ModbusFrame.ToHexString(response), out err);
+                sent = _port.SendHex(ModbusFrame.ToHexString(response), out err);
             }
 
             tx.ResponseBytes = response;
             tx.ResponseHex = response != null ? ModbusFrame.ToHexString(response) : StringTable.EncodedString111();
-            tx.Description = desc;
-            // Success means a reply was built, not that the port accepted it.
-            tx.Success = (response != null);
+            // A reply that was built but not written carries the port's error text.
+            tx.Description = response != null && !sent ? desc + " " + err : desc;
+            // Success means the reply was written to the port.
+            tx.Success = sent;
 
             TransactionCompleted?.Invoke(tx);
         }
