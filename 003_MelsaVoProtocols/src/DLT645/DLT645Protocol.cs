@@ -219,9 +219,14 @@ namespace MelsaVo.Protocols.DLT645
                 return 0x13;
             }
 
+            if (normalizedCommand == "write_address")
+            {
+                return 0x15;
+            }
+
             if (normalizedCommand == "broadcast_time")
             {
-                return 0x14;
+                return 0x08;
             }
 
             return 0x11;
@@ -322,17 +327,16 @@ namespace MelsaVo.Protocols.DLT645
         }
 
         /// <summary>
-        /// Bit 7 marks direction, then bits 6, 5 and 4. The function code is masked with 0x1F, so
-        /// it overlaps bit 4; 0x91 gives "应答/无后续帧/无异常/需重发/功能码=11".
+        /// Bit 7 marks direction, bit 6 an abnormal response and bit 5 a follow-up frame; bits 4..0
+        /// are the function code. 0x91 gives "应答/无后续帧/无异常/功能码=11".
         /// </summary>
         private static string DescribeControlCode(byte controlCode)
         {
             string isResponse = (controlCode & 0x80) == 0x80 ? "应答" : "请求";
-            string fromMeter = (controlCode & 0x40) == 0x40 ? "有后续帧" : "无后续帧";
-            string hasException = (controlCode & 0x20) == 0x20 ? "有异常" : "无异常";
-            string sequence = (controlCode & 0x10) == 0x10 ? "需重发" : "无需重发";
+            string fromMeter = (controlCode & 0x20) == 0x20 ? "有后续帧" : "无后续帧";
+            string hasException = (controlCode & 0x40) == 0x40 ? "有异常" : "无异常";
             string function = (controlCode & 0x1F).ToString("X2");
-            return isResponse + "/" + fromMeter + "/" + hasException + "/" + sequence + "/功能码=" + function;
+            return isResponse + "/" + fromMeter + "/" + hasException + "/功能码=" + function;
         }
 
         private static bool TryParseAscii(byte[] data, out string text)

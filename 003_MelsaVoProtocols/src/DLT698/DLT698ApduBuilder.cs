@@ -38,8 +38,8 @@ namespace MelsaVo.Protocols.DLT698
             apdu += DataFormatString.OctetStringTag + pathLen.ToString(DataFormatString.TwoDigitFormat) + DataFormatString.DataSeparator;
             apdu += Core.Utilities.HexConverter.ByteArrayToHexString(Encoding.ASCII.GetBytes(filePath), DataFormatString.DataSeparator) + DataFormatString.DataSeparator;
 
-            // 3. 文件大小 (long-unsigned)
-            apdu += DataFormatString.LongUnsignedTag + fileSize.ToString(DataFormatString.FourDigitFormat) + DataFormatString.DataSeparator;
+            // 3. 文件大小 (double-long-unsigned)
+            apdu += DataFormatString.DoubleLongUnsignedTag + fileSize.ToString(DataFormatString.EightDigitFormat) + DataFormatString.DataSeparator;
 
             // 4. 描述符 (null) - 略过
             apdu += DataFormatString.DataNull;
@@ -866,17 +866,18 @@ namespace MelsaVo.Protocols.DLT698
 
                 if (data[5] == 0x02)
                 {
-                    if (data[i++] == 0x02) // structure 多相
+                    if (data[i] == 0x02) // structure 多相
                     {
+                        i++;
                         int count = data[i++];
                         for (int j = 0; j < count; j++)
                         {
                             if (data[i++] == 0x05) // double-long
                             {
                                 int energy = (data[i] << 24) | (data[i + 1] << 16) | (data[i + 2] << 8) | data[i + 3];
-                                // The per-phase values are stored unscaled, while the single value
-                                // below is divided by 10000.
-                                result.Add(new KeyValuePair<string, float>($"Phase {j + 1} Energy", energy));
+                                // Per-phase values carry the same four implied decimals as the
+                                // single value below.
+                                result.Add(new KeyValuePair<string, float>($"Phase {j + 1} Energy", energy / 10000.0f));
                                 i += 4;
                             }
                         }
@@ -1012,9 +1013,9 @@ namespace MelsaVo.Protocols.DLT698
                 if (data == null || data.Length <= i)
                     return ErrorMessageConstants.FileStatusEmpty;
 
-                // A zero result byte is reported as all blocks received.
+                // A zero result byte carries a DAR, not the status bits, so it is an error.
                 if (data[i] == 0x00)
-                    return ErrorMessageConstants.AllTransferSuccess;
+                    return ErrorMessageConstants.FileStatusError;
 
                 i++;
 
@@ -1095,12 +1096,15 @@ namespace MelsaVo.Protocols.DLT698
                     i = 3;
                 }
 
-                // i moves by only 5 per record, so each later record is read from five bytes after
-                // the previous one regardless of how long that record's data actually was.
-                for (int recordIdx = 0; recordIdx < recordCount; i += 5, recordIdx++)
+                // Each record is OAD(4) + Result(1) followed by its data, or by a one-byte DAR when
+                // the result is 0, so i moves past the whole record.
+                for (int recordIdx = 0; recordIdx < recordCount;
+                    i += 5 + (data[i + 4] == 0x00 ? 1 : new DataTypes.Dlt698DataParser().Parse(data, i + 5).ConsumedLength), recordIdx++)
                 {
                     // 读取OAD(2字节)
                     int requestOAD = (data[i] << 8) | data[i + 1];
+                    // Voltage and current take the OAD's index; the other parsers take the result
+                    // byte's, four bytes on.
 
                     // 根据OAD调用不同的解析方法
                     switch (requestOAD)
@@ -1116,69 +1120,69 @@ namespace MelsaVo.Protocols.DLT698
                             break;
 
                         case 0x2004: // 有功功率
-                            float? activePower = ParseActivePowerResponse(data, i);
+                            float? activePower = ParseActivePowerResponse(data, i + 4);
                             if (activePower != null)
                                 result["ActivePower"] = activePower.Value;
                             break;
 
                         case 0x2005: // 无功功率
-                            float? reactivePower = ParseReactivePowerResponse(data, i);
+                            float? reactivePower = ParseReactivePowerResponse(data, i + 4);
                             if (reactivePower != null)
                                 result["ReactivePower"] = reactivePower.Value;
                             break;
 
                         case 0x200A: // 功率因数
-                            float? powerFactor = ParsePowerFactorResponse(data, i);
+                            float? powerFactor = ParsePowerFactorResponse(data, i + 4);
                             if (powerFactor != null)
                                 result["PowerFactor"] = powerFactor.Value;
                             break;
 
                         case 0x200F: // 电网频率
-                            float? frequency = ParseGridFrequencyResponse(data, i);
+                            float? frequency = ParseGridFrequencyResponse(data, i + 4);
                             if (frequency != null)
                                 result["Frequency"] = frequency.Value;
                             break;
 
                         case 0x2010: // 温度
-                            float? temperature = ParseTemperatureResponse(data, i);
+                            float? temperature = ParseTemperatureResponse(data, i + 4);
                             if (temperature != null)
                                 result["Temperature"] = temperature.Value;
                             break;
 
                         case 0x2E41: // 发电量
-                            var energy = ParseEnergyGenerationResponse(data, i);
+                            var energy = ParseEnergyGenerationResponse(data, i + 4);
                             result["EnergyGeneration"] = energy;
                             break;
 
                         case 0x2801: // 发电量(long64)
-                            var hnEnergy = ParseHNEnergyGenerationResponse(data, i);
+                            var hnEnergy = ParseHNEnergyGenerationResponse(data, i + 4);
                             result["EnergyGeneration"] = hnEnergy;
                             break;
 
                         case 0x4000: // 时间同步
-                            var dt = ParseTimeResponse(data, i);
+                            var dt = ParseTimeResponse(data, i + 4);
                             if (dt != null)
                                 result["ControllerTime"] = dt.Value;
                             break;
 
                         case 0x4001: // 通信地址
-                            string addr = ParseAddressResponse(data, i);
+                            string addr = ParseAddressResponse(data, i + 4);
                             if (addr != null)
                                 result["Address"] = addr;
                             break;
 
                         case 0x4300: // 厂商编号
-                            var manufacturer = ParseManufacturerResponse(data, i);
+                            var manufacturer = ParseManufacturerResponse(data, i + 4);
                             result["ManufacturerInfo"] = manufacturer;
                             break;
 
                         case 0x4380: // 维护参数
-                            var maintenance = ParseMaintenanceResponse(data, i);
+                            var maintenance = ParseMaintenanceResponse(data, i + 4);
                             result["MaintenanceParams"] = maintenance;
                             break;
 
                         case 0x4820: // 逆变器信息
-                            var inverterInfo = ParseInverterInfoResponse(data, i);
+                            var inverterInfo = ParseInverterInfoResponse(data, i + 4);
                             result["InverterInfo"] = inverterInfo;
                             break;
                     }

@@ -91,15 +91,16 @@ namespace MelsaVo.Protocols.DLT698
                     break;
                 case DATA_ARRAY: // 4.3.5.2 array OAD
                 case DATA_STRUCT: // 4.3.5.1 structure OI，主要用于多个编程单元的组合
-                    // An array or structure needs its element count byte right after the tag;
+                    // An array or structure needs its element count right after the tag;
                     // without it the length cannot be known.
-                    if (offset + nLen >= pInBuffer.Length) return 0;
-                    // The element count is a single byte here, so at most 255 elements; an empty
-                    // array or structure gives a length of 2.
-                    int nNumber = pInBuffer[offset + (nLen++)];
+                    // The element count is an A-XDR length, one byte below 0x80; an empty array
+                    // or structure gives a length of 2.
+                    int nNumber = GetStringLen(pInBuffer, offset + nLen, out int nCountLen);
+                    if (nCountLen == 0) return 0;
+                    nLen += nCountLen;
                     bool bInvalid = false;
                     // Stop once the consumed length passes inLength, so a count larger than the
-                    // data can never walk past the given window.
+                    // data can never walk past the given window; such a container is invalid.
                     for (int i = 0; i < nNumber && nLen <= inLength; i++)
                     {
                         int nSubLen = GetDataLen(pInBuffer, offset + nLen, inLength - nLen);
@@ -112,7 +113,7 @@ namespace MelsaVo.Protocols.DLT698
                             break;
                         }
                     }
-                    if (bInvalid) nLen = 0;
+                    if (bInvalid || nLen > inLength) nLen = 0;
                     break;
                 case DATA_BOOL: // C#提供内置类型bool
                     nLen += 1;
@@ -197,10 +198,11 @@ namespace MelsaVo.Protocols.DLT698
                     break;
                 case DATA_REGION: // 4.3.8 region数据类型，记录用于服务器进行异常事件检出的下限值和上限值，下限值在前， 上限值在后
                     // Only one byte is counted before the two bounds, and each bound is a full
-                    // typed data item with its own tag.
+                    // typed data item with its own tag; a bound of length 0 rejects the region.
                     nLen += 1;
-                    nLen += GetDataLen(pInBuffer, offset + nLen, inLength - nLen);
-                    nLen += GetDataLen(pInBuffer, offset + nLen, inLength - nLen);
+                    int nLowLen = GetDataLen(pInBuffer, offset + nLen, inLength - nLen);
+                    int nHighLen = nLowLen <= 0 ? 0 : GetDataLen(pInBuffer, offset + nLen + nLowLen, inLength - nLen - nLowLen);
+                    nLen = nHighLen <= 0 ? 0 : nLen + nLowLen + nHighLen;
                     break;
                 case DATA_SCALER_UNIT: // 换算+单位
                     nLen += 2;

@@ -100,9 +100,8 @@ namespace MelsaVo.Protocols.DLT698
 
                 // 设置原始数据
                 result.RawDataHex = HexConverter.ByteArrayToHexString(frameData);
-                // This is still set to success when ProcessApduResponse has recorded an error
-                // message.
-                result.Success = true;
+                // An error message recorded by ProcessApduResponse marks the exchange as failed.
+                result.Success = string.IsNullOrEmpty(result.ErrorMessage);
             }
             catch (Exception ex)
             {

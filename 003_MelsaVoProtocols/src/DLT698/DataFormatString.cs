@@ -15,9 +15,11 @@ namespace MelsaVo.Protocols.DLT698
         public const string TwoDigitFormat = "X2";
         public const string HexFormat = "X2";
         public const string FourDigitFormat = "X4";
+        public const string EightDigitFormat = "X8";
 
         // A-XDR tags, and whole items where a value is fixed.
         public const string DataNull = "00 ";
+        public const string DoubleLongUnsignedTag = "06 ";
         public const string DataFalse = "03 00 ";
         public const string BooleanFalse = "03 00 ";
         public const string BooleanTrue = "03 01 ";

@@ -51,7 +51,7 @@ namespace MelsaVo.Protocols.DLT698
         public const string Dlt698TailDataPrefix = ", tail data ";
         public const string Dlt698LogicPhysical = "physical";
         public const string Dlt698LogicRelay = "relay";
-        public const string Language = "language";
+        public const string Dlt698LogicExtended = "extended";
         public const string Dlt698LogicReserved = "reserved";
         public const string EmptyText = "";
 

@@ -42,6 +42,8 @@ namespace MelsaVo.Tests.Protocols
             Assert.Equal(0x13, readAddress[8]);
             Assert.True(DLT645Framing.ValidateFrame(readEnergy));
             Assert.Equal("00000000", DLT645Framing.GetDataIdentifier(DLT645Framing.GetDecodedDataArea(readEnergy)));
+            Assert.Equal(0x15, protocol.BuildRequest("WRITE_ADDRESS")[8]);
+            Assert.Equal(0x08, protocol.BuildRequest("BROADCAST_TIME")[8]);
 
             byte[] reply = DLT645Framing.BuildFrame("000000000001", 0x91, DLT645Framing.BuildPlainDataArea("00000000", new byte[] { 0x34, 0x12, 0x00, 0x00 }));
             ProtocolParseResult result = protocol.ParseResponse(reply);
@@ -52,6 +54,10 @@ namespace MelsaVo.Tests.Protocols
             reply[reply.Length - 2]++;
             Assert.False(protocol.ValidateFrame(reply));
             Assert.False(protocol.ParseResponse(reply).Success);
+
+            // Bit 6 marks an abnormal response; bit 5, a follow-up frame, is clear.
+            byte[] abnormal = DLT645Framing.BuildFrame("000000000001", 0xD1, new byte[] { 0x02 });
+            Assert.Equal("应答/无后续帧/有异常/功能码=11", protocol.ParseResponse(abnormal).DataItems.Single(i => i.Identifier == "C1").Value);
         }
 
         [Fact]
@@ -94,7 +100,7 @@ namespace MelsaVo.Tests.Protocols
         [InlineData(true, "07 01 00 F0 01 0E 00")]
         public void FileUploadRequestDataParsesIntoItsFields(bool useMethod14, string head)
         {
-            byte[] apdu = DLT698ApduBuilder.BuildFileUploadRequest("app.bin", "/upd", 0x1234, 512, 1, "A1B2C3D4", useMethod14);
+            byte[] apdu = DLT698ApduBuilder.BuildFileUploadRequest("app.bin", "/upd", 0x12345, 512, 1, "A1B2C3D4", useMethod14);
             Assert.Equal(head, Head(apdu));
 
             Dlt698DataValue data = ParseData(apdu);
@@ -102,13 +108,51 @@ namespace MelsaVo.Tests.Protocols
             List<Dlt698DataValue> fields = data.Items[0].Items;
             Assert.Equal("app.bin", Encoding.ASCII.GetString((byte[])fields[0].Value));
             Assert.Equal("/upd", Encoding.ASCII.GetString((byte[])fields[1].Value));
-            Assert.Equal(new object[] { (ushort)0x1234, null, false, false, (ushort)512, false, (byte)1 }, fields.Skip(2).Take(7).Select(f => f.Value));
+            Assert.Equal(new object[] { (uint)0x12345, null, false, false, (ushort)512, false, (byte)1 }, fields.Skip(2).Take(7).Select(f => f.Value));
             Assert.Equal(Dlt698DataType.Null, fields[3].DataType);
             Assert.Equal(new byte[] { 0xA1, 0xB2, 0xC3, 0xD4 }, fields[9].Value);
             if (useMethod14)
             {
                 Assert.Equal((byte)1, data.Items[1].Value);
             }
+        }
+
+        [Fact]
+        public void OadResponsesDecodeEveryRecordAfterItsResult()
+        {
+            Dictionary<string, object> single = DLT698ApduBuilder.ParseOadResponse(
+                HexConverter.HexStringToByteArray("85 01 00 40 01 02 00 01 09 06 00 00 00 00 00 01 00 00"));
+            Assert.Equal("000000000001", single["Address"]);
+
+            // The voltage record's data is longer than five bytes, so the time record starts later.
+            Dictionary<string, object> list = DLT698ApduBuilder.ParseOadResponse(HexConverter.HexStringToByteArray(
+                "85 02 00 03 20 00 02 00 01 01 03 12 08 98 12 08 A2 12 08 AC 40 01 02 00 00 21 40 00 02 00 01 1C 07 E8 03 0F 0C 22 38 00 00"));
+            Assert.Equal(3, ((List<KeyValuePair<string, float>>)list["Voltage"]).Count);
+            Assert.False(list.ContainsKey("Address"));
+            Assert.Equal(new System.DateTime(2024, 3, 15, 12, 34, 56), list["ControllerTime"]);
+        }
+
+        [Fact]
+        public void EnergyAndTransferStatusDecodeFromTheirResponses()
+        {
+            Assert.Equal(12.3456f, DLT698ApduBuilder.ParseEnergyGenerationResponse(
+                HexConverter.HexStringToByteArray("85 01 00 2E 41 02 00 01 05 00 01 E2 40 00 00")).Single().Value);
+            Assert.Equal(new[] { 12.3456f, 1f }, DLT698ApduBuilder.ParseEnergyGenerationResponse(
+                HexConverter.HexStringToByteArray("85 01 00 2E 41 02 00 01 02 02 05 00 01 E2 40 05 00 00 27 10 00 00")).Select(p => p.Value));
+            Assert.Equal(ErrorMessageConstants.FileStatusError, DLT698ApduBuilder.ParseF001TransferStatus(
+                HexConverter.HexStringToByteArray("85 01 00 F0 01 04 00 00 03 00 00")));
+        }
+
+        [Fact]
+        public void LongFormCountsAndBadRegionBoundsAreMeasuredRight()
+        {
+            byte[] array = HexConverter.HexStringToByteArray("01 81 80 " + string.Concat(Enumerable.Repeat("11 07 ", 128)));
+            Dlt698DataValue parsed = new Dlt698DataParser().Parse(array);
+            Assert.Equal(128, parsed.Items.Count);
+            Assert.Equal(array.Length, parsed.ConsumedLength);
+            Assert.Equal(array.Length, DLT698DataTypes.GetDataLen(array, 0, array.Length));
+
+            Assert.Equal(0, DLT698DataTypes.GetDataLen(HexConverter.HexStringToByteArray("58 00 12 00 05 EE"), 0, 6));
         }
 
         [Theory]

@@ -21,7 +21,7 @@ namespace MelsaVo.Protocols.DLT698.Catalog
         /// This flag is set only after every Build step has finished. A thread that sees it as true
         /// therefore never reads a half-built dictionary through the public lookups.
         /// </summary>
-        private static bool _initialized;
+        private static volatile bool _initialized;
 
         /// <summary>OI → entry (read-only view; populated lazily on first access).</summary>
         public static IReadOnlyDictionary<ushort, Dlt698OiEntry> Entries

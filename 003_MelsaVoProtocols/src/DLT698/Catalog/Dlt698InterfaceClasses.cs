@@ -114,7 +114,7 @@ public static class Dlt698InterfaceClasses
             0,
             "本节所定义的接口类（ID：1～n）",
             "器件 ID 类。属性 1 为“器件 ID（Type-VisibleString）”，与其他类的状态属性不同。",
-            new[] { LAStatusNoObserver() },
+            new[] { Attr(1, "器件 ID", "VisibleString", "r") },
             null));
 
         // 类1

@@ -141,7 +141,7 @@ public static class Dlt698ProvinceSemanticCatalog {
             }
             string name = item.Groups["name"].Value.Trim();
             if (name.EndsWith("(读写)", StringComparison.Ordinal)) {
-                name = name.Substring(0, name.Length - 3);
+                name = name.Substring(0, name.Length - "(读写)".Length);
             }
             // The empty-name fallback matters because ResolveAttribute tests for a blank name to
             // decide whether the province supplied the attribute.
@@ -751,7 +751,7 @@ public static class Dlt698ProvinceSemanticCatalog {
             return new Dlt698EffectiveMember {
                 MemberKind = Dlt698EffectiveMemberKind.Attribute,
                 MemberId = attributeId,
-                Name = objAttr.Name + (objAttr.ReadOnly ? "(读写)" : "(R/W)"),
+                Name = objAttr.Name + (objAttr.ReadOnly ? "(只读)" : "(读写)"),
                 Type = objAttr.Type,
                 SourceKind = Dlt698MemberSourceKind.OiObject,
                 SourceName = string.Format("OI {0:X4}", oi),

@@ -1443,7 +1443,7 @@ namespace MelsaVo.Protocols.DLT698.Catalog
             Dlt698TypeSpec monitor = Structure(
                 Member(SemanticZh.DeviceState(), UnsignedType()),
                 Member(SemanticZh.CpuThreshold(), Simple(SemanticZh.LongUnsignedTypeName(), SemanticZh.PercentUnit())),
-                Member(SemanticZh.MemoryThreshold(), Simple(SemanticZh.UnsignedTypeName(), SemanticZh.HumidityUnit())),
+                Member(SemanticZh.MemoryThreshold(), Simple(SemanticZh.LongUnsignedTypeName(), SemanticZh.PercentUnit())),
                 Member(SemanticZh.DiskThreshold(), Simple(SemanticZh.LongUnsignedTypeName(), SemanticZh.PercentUnit())),
                 Member(SemanticZh.MonitorSwitch(), Enum(0, SemanticZh.MonitorDisabled(), 1, SemanticZh.SwitchedOn())));
             return Structure(
@@ -1720,8 +1720,8 @@ namespace MelsaVo.Protocols.DLT698.Catalog
                 Member(SemanticZh.EventStartTime(), Simple(SemanticZh.DateTimeSTypeName())),
                 Member(SemanticZh.EventEndTime(), Simple(SemanticZh.DateTimeSTypeName())),
                 Member(SemanticZh.EventSource(), Simple(SemanticZh.TsaTypeName())),
-                Member(SemanticZh.LoadEventType(), Enum(1, SemanticZh.LoadStarted(), 2, SemanticZh.LoadStopped())),
                 Member(SemanticZh.ReportStatus(), ChannelReportStatusType()),
+                Member(SemanticZh.LoadEventType(), Enum(1, SemanticZh.LoadStarted(), 2, SemanticZh.LoadStopped())),
                 Member(SemanticZh.LoadPower(), Simple(SemanticZh.DoubleLongUnsignedTypeName(), SemanticZh.WattUnit(), -1)),
                 Member(SemanticZh.StartEnergy(), HourlyEnergyType()),
                 Member(SemanticZh.EndEnergy(), HourlyEnergyType()),

@@ -216,9 +216,8 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
 
         private static Dlt698DataValue ParseArray(ByteReader reader, int start, int depth = 0)
         {
-            // The element count is a single byte, so containers hold at most 255 items. No A-XDR
-            // long-form length is used here.
-            int length = reader.ReadByte();
+            // The element count is an A-XDR length: one byte below 0x80, else the long form.
+            int length = ParseLength(reader);
             List<Dlt698DataValue> children = new List<Dlt698DataValue>(length);
 
             // The loop also stops when input runs out, a child throws, or a child is null. Items

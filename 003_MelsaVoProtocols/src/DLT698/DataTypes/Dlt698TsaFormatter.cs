@@ -159,7 +159,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
                     break;
 
                 case 2:
-                    logicText = Texten.Language;
+                    logicText = Texten.Dlt698LogicExtended;
                     break;
 
                 default:

@@ -173,7 +173,7 @@ namespace MelsaVo.Protocols.DLT698.Framing
                 // bytes by this point.
                 int realOffset =
                     Math.Min(
-                        Math.Max(
+                        Math.Min(
                             4,
                             normalizedFrame.Length - 1),
                         normalizedFrame.Length - 1);
