@@ -1174,7 +1174,7 @@ namespace MelsaVo.Protocols.DLT698.Catalog
             specs[OiAttributeKey(0xF20B, 128)] = Structure(
                 Member(SemanticZh.PortDescriptor(), Simple(SemanticZh.OadTypeName())),
                 Member(SemanticZh.OperatingMode(), ExtendedMultiFunctionModeType()),
-                Member(SemanticZh.TransmitPowerLevel(), Simple(SemanticZh.UnsignedTypeName(), SemanticZh.MillisecondUnit())),
+                Member(SemanticZh.TransmitPowerLevel(), UnsignedType()),
                 Member(SemanticZh.PairingMode(), Enum(0, SemanticZh.NoPairing(), 1, SemanticZh.NumericComparison(), 2, SemanticZh.PasskeyEntry(), 3, SemanticZh.JustWorksPairing(), 4, SemanticZh.OutOfBand())),
                 Member(SemanticZh.PairingKey(), Simple(SemanticZh.OctetStringTypeName())),
                 Member(SemanticZh.FrequencyPoints(), Array(Simple(SemanticZh.LongUnsignedTypeName(), SemanticZh.KilohertzUnit()))));

@@ -260,7 +260,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
 
         private static Dlt698DataValue ParseStructure(ByteReader reader, int start, int depth = 0)
         {
-            int length = reader.ReadByte();
+            int length = ParseLength(reader);
             List<Dlt698DataValue> children = new List<Dlt698DataValue>(length);
 
             // Same partial-result rules as ParseArray: the loop stops on exhausted input, a thrown
@@ -694,15 +694,19 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
             int minute = reader.ReadByte();
             int second = reader.ReadByte();
 
-            // The TimeSpan constructor accepts hours above 23 and carries overflow into days, so
-            // 25:00:00 becomes 1.01:00:00 rather than being rejected like DateTime fields.
+            // The TimeSpan constructor accepts hours above 23 and carries overflow into days, so a
+            // field past its range, such as the 0xFF "unspecified" marker, is shown as its raw
+            // bytes marked invalid instead, as Date falls back to text.
             TimeSpan ts = new TimeSpan(hour, minute, second);
+            bool valid = hour <= 23 && minute <= 59 && second <= 59;
+            byte[] raw = CaptureRange(reader, start);
+            string display = valid ? ts.ToString() : HexConverter.ByteArrayToHexString(raw, string.Empty) + " (invalid)";
             return new Dlt698DataValue
             {
                 DataType = Dlt698DataType.Time,
-                RawBytes = CaptureRange(reader, start),
-                Value = ts,
-                DisplayText = ts.ToString(),
+                RawBytes = raw,
+                Value = valid ? (object)ts : display,
+                DisplayText = display,
                 ConsumedLength = reader.Position - start
             };
         }
