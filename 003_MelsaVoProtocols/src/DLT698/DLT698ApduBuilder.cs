@@ -1099,7 +1099,7 @@ namespace MelsaVo.Protocols.DLT698
                 // Each record is OAD(4) + Result(1) followed by its data, or by a one-byte DAR when
                 // the result is 0, so i moves past the whole record.
                 for (int recordIdx = 0; recordIdx < recordCount;
-                    i += 5 + (data[i + 4] == 0x00 ? 1 : new DataTypes.Dlt698DataParser().Parse(data, i + 5).ConsumedLength), recordIdx++)
+                    i += 5 + (data[i + 4] == 0x00 ? 1 : DLT698DataTypes.GetDataLen(data, i + 5, data.Length - i - 5)), recordIdx++)
                 {
                     // 读取OAD(2字节)
                     int requestOAD = (data[i] << 8) | data[i + 1];
