@@ -333,8 +333,7 @@ namespace MelsaVo.Core.Services
             // text falls back to One.
             if (string.IsNullOrWhiteSpace(v)) return StopBits.One;
             var s = v.Trim();
-            if (s == "0") return StopBits.One;
-            if (s == "1") return StopBits.One;
+            if (s == "0" || s == "1") return StopBits.One;
             if (s == "1.5") return StopBits.OnePointFive;
             if (s == "2") return StopBits.Two;
             return StopBits.One;
