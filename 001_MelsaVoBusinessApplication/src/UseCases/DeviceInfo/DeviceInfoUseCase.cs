@@ -132,7 +132,7 @@ namespace MelsaVo.Business.Application.UseCases.DeviceInfo
                     snapshot.InverterInfo = MergeDictionaries(snapshot.InverterInfo, FormatDictionary(DLT698ApduBuilder.ParseCurrentResponse(apduBytes, 3), "E{0} 终端主要相电流"));
                     break;
                 case 0x4820:
-                    snapshot.InverterInfo = MergeDictionaries(snapshot.InverterInfo, FormatDictionary((Dictionary<string, object>)DLT698ApduBuilder.ParseInverterInfoResponse(apduBytes, 7)));
+                    snapshot.InverterInfo = MergeDictionaries(snapshot.InverterInfo, FormatDictionary(DLT698ApduBuilder.ParseInverterInfoResponse(apduBytes, 7)));
                     break;
             }
 
@@ -295,8 +295,7 @@ namespace MelsaVo.Business.Application.UseCases.DeviceInfo
             object voltageValue;
             if (resultMap.TryGetValue("当前电压向量", out voltageValue))
             {
-                System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, float>> voltageValues =
-                    voltageValue as System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, float>>;
+                List<KeyValuePair<string, float>> voltageValues = voltageValue as List<KeyValuePair<string, float>>;
                 if (voltageValues != null)
                 {
                     snapshot.InverterInfo = MergeDictionaries(snapshot.InverterInfo, FormatDictionary(voltageValues, "E{0} 终端主要相电压"));
@@ -306,8 +305,7 @@ namespace MelsaVo.Business.Application.UseCases.DeviceInfo
             object currentValue;
             if (resultMap.TryGetValue("当前电流向量", out currentValue))
             {
-                System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, float>> currentValues =
-                    currentValue as System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, float>>;
+                List<KeyValuePair<string, float>> currentValues = currentValue as List<KeyValuePair<string, float>>;
                 if (currentValues != null)
                 {
                     snapshot.InverterInfo = MergeDictionaries(snapshot.InverterInfo, FormatDictionary(currentValues, "E{0} 终端主要相电流"));
@@ -323,8 +321,7 @@ namespace MelsaVo.Business.Application.UseCases.DeviceInfo
             object powerFactorValue;
             if (resultMap.TryGetValue("当前功率因数", out powerFactorValue))
             {
-                System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, float>> powerFactorValues =
-                    powerFactorValue as System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, float>>;
+                List<KeyValuePair<string, float>> powerFactorValues = powerFactorValue as List<KeyValuePair<string, float>>;
                 if (powerFactorValues != null)
                 {
                     snapshot.InverterInfo = MergeDictionaries(snapshot.InverterInfo, FormatDictionary(powerFactorValues, "终端总功率因数{0}"));
@@ -375,7 +372,7 @@ namespace MelsaVo.Business.Application.UseCases.DeviceInfo
         /// 230.46 gives "230" or "230.46".
         /// </summary>
         private static Dictionary<string, string> FormatDictionary(
-            System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, float>> values,
+            List<KeyValuePair<string, float>> values,
             string keyTemplate)
         {
             if (values == null || values.Count == 0)
