@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Threading;
 using MelsaVo.Business.Application.Communication;
+using MelsaVo.Core.Utilities;
 using MelsaVo.Protocols.DLT698;
 
 namespace MelsaVo.Business.Application.UseCases.LocalUpgrade
@@ -60,7 +61,7 @@ namespace MelsaVo.Business.Application.UseCases.LocalUpgrade
                 string.Empty,
                 false);
 
-            string initialLinkFrame = MelsaVo.Core.Utilities.HexConverter.ByteArrayToHexString(initialApdu, " ");
+            string initialLinkFrame = HexConverter.ByteArrayToHexString(initialApdu, " ");
             SendFrameWithRetry(initialLinkFrame, retryCount, timeoutMs, token, onFrameReceived, onFrameSent);
 
             // The buffer holds at least 1024 bytes, but each read is limited to PacketSize, so a
@@ -96,7 +97,7 @@ namespace MelsaVo.Business.Application.UseCases.LocalUpgrade
                     }
 
                     byte[] packetApdu = DLT698ApduBuilder.BuildFileDataBlock(buffer, bytesRead, currentPacket);
-                    string packetLinkFrame = MelsaVo.Core.Utilities.HexConverter.ByteArrayToHexString(packetApdu, " ");
+                    string packetLinkFrame = HexConverter.ByteArrayToHexString(packetApdu, " ");
                     SendFrameWithRetry(packetLinkFrame, retryCount, timeoutMs, token, onFrameReceived, onFrameSent);
                     // The block index only advances after the device answers, so the progress
                     // count includes only acknowledged blocks.

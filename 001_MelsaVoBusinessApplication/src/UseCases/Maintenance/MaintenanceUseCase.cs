@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using MelsaVo.Core.Utilities;
 using MelsaVo.Protocols.DLT698;
 using MelsaVo.Protocols.DLT698.Apdu;
 using MelsaVo.Protocols.DLT698.DataTypes;
@@ -34,7 +35,7 @@ namespace MelsaVo.Business.Application.UseCases.Maintenance
         public string BuildReadRequest()
         {
             byte[] apduBytes = DLT698Configuration.GetApduByCommandName("运维参数读取");
-            return apduBytes != null ? MelsaVo.Core.Utilities.HexConverter.ByteArrayToHexString(apduBytes, " ") : null;
+            return apduBytes != null ? HexConverter.ByteArrayToHexString(apduBytes, " ") : null;
         }
 
         /// <summary>
@@ -55,7 +56,7 @@ namespace MelsaVo.Business.Application.UseCases.Maintenance
                 { "拨码开关按位值", settings.TaskBits }
             });
 
-            return MelsaVo.Core.Utilities.HexConverter.ByteArrayToHexString(apdu, " ");
+            return HexConverter.ByteArrayToHexString(apdu, " ");
         }
 
         public MaintenanceSettings ParseFrame(byte[] frame)
