@@ -61,8 +61,8 @@ namespace MelsaVo.Business.Application.UseCases.LocalUpgrade
                 string.Empty,
                 false);
 
-            string initialLinkFrame = HexConverter.ByteArrayToHexString(initialApdu, " ");
-            SendFrameWithRetry(initialLinkFrame, retryCount, timeoutMs, token, onFrameReceived, onFrameSent);
+            string initialApduHex = HexConverter.ByteArrayToHexString(initialApdu, " ");
+            SendFrameWithRetry(initialApduHex, retryCount, timeoutMs, token, onFrameReceived, onFrameSent);
 
             // The buffer holds at least 1024 bytes, but each read is limited to PacketSize, so a
             // packet size below 1024 still sends short blocks.
@@ -97,8 +97,8 @@ namespace MelsaVo.Business.Application.UseCases.LocalUpgrade
                     }
 
                     byte[] packetApdu = DLT698ApduBuilder.BuildFileDataBlock(buffer, bytesRead, currentPacket);
-                    string packetLinkFrame = HexConverter.ByteArrayToHexString(packetApdu, " ");
-                    SendFrameWithRetry(packetLinkFrame, retryCount, timeoutMs, token, onFrameReceived, onFrameSent);
+                    string packetApduHex = HexConverter.ByteArrayToHexString(packetApdu, " ");
+                    SendFrameWithRetry(packetApduHex, retryCount, timeoutMs, token, onFrameReceived, onFrameSent);
                     // The block index only advances after the device answers, so the progress
                     // count includes only acknowledged blocks.
                     currentPacket++;
@@ -118,7 +118,7 @@ namespace MelsaVo.Business.Application.UseCases.LocalUpgrade
         /// is passed to the callback and not checked here.
         /// </summary>
         private void SendFrameWithRetry(
-            string frame,
+            string apduHex,
             int retryCount,
             int timeoutMs,
             CancellationToken token,
@@ -131,7 +131,7 @@ namespace MelsaVo.Business.Application.UseCases.LocalUpgrade
                 // Leftover bytes are dropped before each attempt so a late reply to an earlier
                 // frame is not taken as the answer to this one.
                 communicationService.ClearReceiveBuffer();
-                CommunicationResult sendResult = communicationService.SendApdu(frame);
+                CommunicationResult sendResult = communicationService.SendApdu(apduHex);
                 if (sendResult.Success)
                 {
                     onFrameSent?.Invoke(sendResult);
