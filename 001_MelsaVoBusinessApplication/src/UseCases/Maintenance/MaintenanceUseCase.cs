@@ -65,7 +65,7 @@ namespace MelsaVo.Business.Application.UseCases.Maintenance
             byte[] apduBytes = envelope != null && envelope.IsValid ? envelope.ApduBytes : DLT698Framing.ExtractApdu(frame);
             // Only responses whose OAD bytes 3–4 equal 0x4380 are accepted; anything else returns
             // null before any decoding.
-            if (!IsGetResponse(apduBytes, 0x4380))
+            if (!HasOad(apduBytes, 0x4380))
             {
                 return null;
             }
@@ -112,7 +112,7 @@ namespace MelsaVo.Business.Application.UseCases.Maintenance
             };
         }
 
-        private static bool IsGetResponse(byte[] apduBytes, int oad)
+        private static bool HasOad(byte[] apduBytes, int oad)
         {
             return apduBytes != null && apduBytes.Length > 4 && ((apduBytes[3] << 8) | apduBytes[4]) == oad;
         }
