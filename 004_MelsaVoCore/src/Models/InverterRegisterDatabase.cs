@@ -47,13 +47,13 @@ namespace MelsaVo.Core.Models
         /// same address under function 3, then function 4. With no definition at all, the exact key
         /// is used, so undefined registers can still be written.
         /// </summary>
-        private uint LocateKey(byte c, ushort d)
+        private uint LocateKey(byte funcCode, ushort address)
         {
-            uint key = RegisterDefinition.MakeKey(c, d);
+            uint key = RegisterDefinition.MakeKey(funcCode, address);
             if (_definitions.ContainsKey(key)) return key;
-            uint asHolding = RegisterDefinition.MakeKey(3, d);
+            uint asHolding = RegisterDefinition.MakeKey(3, address);
             if (_definitions.ContainsKey(asHolding)) return asHolding;
-            uint asInput = RegisterDefinition.MakeKey(4, d);
+            uint asInput = RegisterDefinition.MakeKey(4, address);
             if (_definitions.ContainsKey(asInput)) return asInput;
             return key;
         }
@@ -90,20 +90,20 @@ namespace MelsaVo.Core.Models
                 WriteRegister(funcCode, (ushort)(startAddress + i), values[i]);
         }
 
-        void ApplyMirror(uint ea, ushort eb)
+        void ApplyMirror(uint key, ushort value)
         {
-            RegisterDefinition ec;
-            if (!_definitions.TryGetValue(ea, out ec)) return;
-            if (string.IsNullOrWhiteSpace(ec.Mirror)) return;
+            RegisterDefinition definition;
+            if (!_definitions.TryGetValue(key, out definition)) return;
+            if (string.IsNullOrWhiteSpace(definition.Mirror)) return;
 
             // The mirror target is written directly into the store. It skips the read-only check
             // and is not mirrored again, so mirrors never chain or loop.
-            byte ed;
-            ushort ee;
-            if (TryParseMirror(ec.Mirror, out ed, out ee))
+            byte mirrorFunc;
+            ushort mirrorAddress;
+            if (TryParseMirror(definition.Mirror, out mirrorFunc, out mirrorAddress))
             {
-                uint key = RegisterDefinition.MakeKey(ed, ee);
-                _store[key] = eb;
+                uint mirrorKey = RegisterDefinition.MakeKey(mirrorFunc, mirrorAddress);
+                _store[mirrorKey] = value;
             }
         }
 
@@ -112,25 +112,25 @@ namespace MelsaVo.Core.Models
         /// address, which means function 0x04. For example "03:3051" targets function 3, address
         /// 3051, and "3051" targets function 4, address 3051.
         /// </summary>
-        static bool TryParseMirror(string ef, out byte eg, out ushort eh)
+        static bool TryParseMirror(string mirror, out byte funcCode, out ushort address)
         {
-            eg = 0;
-            eh = 0;
-            if (string.IsNullOrWhiteSpace(ef)) return false;
+            funcCode = 0;
+            address = 0;
+            if (string.IsNullOrWhiteSpace(mirror)) return false;
 
-            var ei = ef.Trim();
-            int ej = ei.IndexOf(':');
-            // When ej is 0 the text starts with ':', so there is no function part. The whole
+            var text = mirror.Trim();
+            int colon = text.IndexOf(':');
+            // When colon is 0 the text starts with ':', so there is no function part. The whole
             // string then goes to the bare-address parse below and fails.
-            if (ej > 0)
+            if (colon > 0)
             {
-                if (!byte.TryParse(ei.Substring(0, ej).Trim(),
-                    NumberStyles.HexNumber, CultureInfo.InvariantCulture, out eg))
+                if (!byte.TryParse(text.Substring(0, colon).Trim(),
+                    NumberStyles.HexNumber, CultureInfo.InvariantCulture, out funcCode))
                     return false;
-                return ushort.TryParse(ei.Substring(ej + 1).Trim(), out eh);
+                return ushort.TryParse(text.Substring(colon + 1).Trim(), out address);
             }
-            eg = 0x04;
-            return ushort.TryParse(ei, out eh);
+            funcCode = 0x04;
+            return ushort.TryParse(text, out address);
         }
 
         /// <summary>
