@@ -202,11 +202,11 @@ namespace MelsaVo.Core.Models
                 // the function-4 rows.
                 foreach (var kvp in _store.OrderBy(kvp => kvp.Key))
                 {
-                    byte c = (byte)(kvp.Key >> 16);
-                    ushort d = (ushort)(kvp.Key & 0xFFFF);
+                    byte funcCode = (byte)(kvp.Key >> 16);
+                    ushort address = (ushort)(kvp.Key & 0xFFFF);
                     // The function code is written as two hex digits and the address and value in
                     // decimal. LoadRuntimeValues parses back this same layout.
-                    sb.AppendLine(c.ToString("X2") + "," + d + "," + kvp.Value);
+                    sb.AppendLine(funcCode.ToString("X2") + "," + address + "," + kvp.Value);
                 }
                 return TemplateFileAccess.WriteAllTextAtomic(path, sb.ToString(), new UTF8Encoding(true));
             }
@@ -236,11 +236,11 @@ namespace MelsaVo.Core.Models
                 if (string.IsNullOrWhiteSpace(line)) continue;
                 var parts = line.Split(',');
                 if (parts.Length >= 3
-                    && byte.TryParse(parts[0].Trim(), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out byte c)
-                    && ushort.TryParse(parts[1].Trim(), out ushort d)
-                    && ushort.TryParse(parts[2].Trim(), out ushort e))
+                    && byte.TryParse(parts[0].Trim(), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out byte funcCode)
+                    && ushort.TryParse(parts[1].Trim(), out ushort address)
+                    && ushort.TryParse(parts[2].Trim(), out ushort value))
                 {
-                    temp[RegisterDefinition.MakeKey(c, d)] = e;
+                    temp[RegisterDefinition.MakeKey(funcCode, address)] = value;
                 }
             }
             // Values are applied only after every line has been parsed.
@@ -267,38 +267,38 @@ namespace MelsaVo.Core.Models
 
             try
             {
-                var c = new InverterManufacturerTemplate();
-                c.Name = Path.GetFileNameWithoutExtension(csvPath);
-                c.FilePath = csvPath;
-                c.DefaultSlaveAddress = 1;
+                var parsed = new InverterManufacturerTemplate();
+                parsed.Name = Path.GetFileNameWithoutExtension(csvPath);
+                parsed.FilePath = csvPath;
+                parsed.DefaultSlaveAddress = 1;
                 foreach (var line in lines)
                 {
                     var trimmed = line.Trim();
                     if (string.IsNullOrWhiteSpace(trimmed)) continue;
                     if (trimmed.StartsWith("莫迪康功能码：", StringComparison.OrdinalIgnoreCase))
                     {
-                        if (byte.TryParse(trimmed.Substring("莫迪康功能码：".Length).Trim(), out byte d) && d > 0)
-                            c.DefaultSlaveAddress = d;
+                        if (byte.TryParse(trimmed.Substring("莫迪康功能码：".Length).Trim(), out byte slaveAddress) && slaveAddress > 0)
+                            parsed.DefaultSlaveAddress = slaveAddress;
                         continue;
                     }
                     if (trimmed.StartsWith("温控器：", StringComparison.OrdinalIgnoreCase))
                     {
-                        var e = trimmed.Substring("温控器：".Length).Trim();
-                        if (!string.IsNullOrWhiteSpace(e))
-                            c.Name = e;
+                        var name = trimmed.Substring("温控器：".Length).Trim();
+                        if (!string.IsNullOrWhiteSpace(name))
+                            parsed.Name = name;
                         continue;
                     }
                     // Column-title rows are skipped by their prefix; any other row that is not a
                     // register is dropped by ParseLine.
                     if (trimmed.StartsWith("功能码")) continue;
 
-                    var f = ParseLine(trimmed);
-                    if (f != null) c.Registers.Add(f);
+                    var register = ParseLine(trimmed);
+                    if (register != null) parsed.Registers.Add(register);
                 }
-                if (c.Registers.Count == 0)
+                if (parsed.Registers.Count == 0)
                     return TemplateLoadResult.Fail(TemplateFileStatus.InvalidFormat, csvPath, "The CSV file does not contain any register definitions.");
 
-                template = c;
+                template = parsed;
                 return TemplateLoadResult.Ok(csvPath);
             }
             catch (Exception ex)
