@@ -331,8 +331,8 @@ namespace MelsaVo.Core.Models
             byte.TryParse(parts[1].Trim(), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out byte regFunc);
             if (regFunc == 0) regFunc = 0x04;
 
-            string name = parts.Count > 2 ? UnscapeCsv(parts[2]) : "";
-            string unit = parts.Count > 3 ? UnscapeCsv(parts[3]) : "";
+            string name = parts.Count > 2 ? UnescapeCsv(parts[2]) : "";
+            string unit = parts.Count > 3 ? UnescapeCsv(parts[3]) : "";
             // An unparsable scale leaves 0, and that is then forced to 1. Division by the scale
             // never sees zero for parsed templates.
             double.TryParse(parts.Count > 4 ? parts[4].Trim() : "1", NumberStyles.Any, CultureInfo.InvariantCulture, out double scale);
@@ -342,8 +342,8 @@ namespace MelsaVo.Core.Models
             // case-insensitive "true".
             ushort.TryParse(parts.Count > 5 ? parts[5].Trim() : "0", out ushort defaultValue);
             bool readOnly = parts.Count > 6 && (parts[6].Trim() == "1" || parts[6].Trim().Equals("true", StringComparison.OrdinalIgnoreCase));
-            string desc = parts.Count > 7 ? UnscapeCsv(parts[7]) : "";
-            string mirror = parts.Count > 8 ? UnscapeCsv(parts[8]).Trim() : "";
+            string desc = parts.Count > 7 ? UnescapeCsv(parts[7]) : "";
+            string mirror = parts.Count > 8 ? UnescapeCsv(parts[8]).Trim() : "";
 
             var reg = new RegisterDefinition();
             reg.FuncCode = regFunc; reg.Address = regAddr; reg.Name = name; reg.Unit = unit;
@@ -397,7 +397,7 @@ namespace MelsaVo.Core.Models
             return value;
         }
 
-        private static string UnscapeCsv(string value)
+        private static string UnescapeCsv(string value)
         {
             if (string.IsNullOrEmpty(value)) return "";
             string trimmed = value.Trim();
