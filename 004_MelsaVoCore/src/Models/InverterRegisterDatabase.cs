@@ -51,9 +51,9 @@ namespace MelsaVo.Core.Models
         {
             uint key = RegisterDefinition.MakeKey(funcCode, address);
             if (_definitions.ContainsKey(key)) return key;
-            uint asHolding = RegisterDefinition.MakeKey(3, address);
+            uint asHolding = RegisterDefinition.MakeKey((byte)ModbusFunctionCode.ReadHoldingRegisters, address);
             if (_definitions.ContainsKey(asHolding)) return asHolding;
-            uint asInput = RegisterDefinition.MakeKey(4, address);
+            uint asInput = RegisterDefinition.MakeKey((byte)ModbusFunctionCode.ReadInputRegisters, address);
             if (_definitions.ContainsKey(asInput)) return asInput;
             return key;
         }
@@ -129,7 +129,7 @@ namespace MelsaVo.Core.Models
                     return false;
                 return ushort.TryParse(text.Substring(colon + 1).Trim(), out address);
             }
-            funcCode = 0x04;
+            funcCode = (byte)ModbusFunctionCode.ReadInputRegisters;
             return ushort.TryParse(text, out address);
         }
 
@@ -329,7 +329,7 @@ namespace MelsaVo.Core.Models
             // The function code is hex. A blank, unparsable or zero value becomes 0x04, so the
             // definitions in code that leave FuncCode unset read back as function 4.
             byte.TryParse(parts[1].Trim(), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out byte regFunc);
-            if (regFunc == 0) regFunc = 0x04;
+            if (regFunc == 0) regFunc = (byte)ModbusFunctionCode.ReadInputRegisters;
 
             string name = parts.Count > 2 ? UnescapeCsv(parts[2]) : "";
             string unit = parts.Count > 3 ? UnescapeCsv(parts[3]) : "";
