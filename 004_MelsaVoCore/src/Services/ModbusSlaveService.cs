@@ -16,7 +16,7 @@ namespace MelsaVo.Core.Services
         private InverterRegisterDatabase _database;
         private volatile bool _running;
         private Thread _thread;
-        private int _slaveAddress = 1;
+        private byte _slaveAddress = 1;
 
         // ---- Raw byte accumulator ----
         private readonly byte[] _accum = new byte[512];
@@ -27,7 +27,7 @@ namespace MelsaVo.Core.Services
         public event Action<ModbusTransaction> TransactionCompleted;
 
         public bool IsRunning { get { return _running; } }
-        public byte SlaveAddress { get { return (byte)_slaveAddress; } }
+        public byte SlaveAddress { get { return _slaveAddress; } }
         public InverterRegisterDatabase Database { get { return _database; } }
 
         public ModbusSlaveService()
@@ -267,7 +267,7 @@ namespace MelsaVo.Core.Services
             if (!broadcasting && request.SlaveAddress != _slaveAddress)
                 return; // not for us
 
-            byte respAddr = broadcasting ? request.SlaveAddress : (byte)_slaveAddress;
+            byte respAddr = broadcasting ? request.SlaveAddress : _slaveAddress;
             byte[] response = null;
             string desc = StringTable.EncodedString111();
 
