@@ -193,7 +193,7 @@ namespace MelsaVo.Core.Services
                     // once. Bytes that arrive between the length check and this Reset are still
                     // seen on the next pass through the loop.
                     _dataReceived.Reset();
-                    _dataReceived.Wait((int)Math.Min(remaining, 200));
+                    _dataReceived.Wait(Math.Min(remaining, 200));
                 }
             }
 
