@@ -4,7 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
-using MelsaVo.Core.Models;
 using Resources;
 
 namespace MelsaVo.Core.Models

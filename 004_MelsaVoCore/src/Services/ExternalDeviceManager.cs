@@ -3,7 +3,6 @@ using System;
 using System.Diagnostics;
 using System.IO.Ports;
 using System.Threading;
-using MelsaVo.Core;
 using MelsaVo.Core.Models;
 
 namespace MelsaVo.Core.Services

@@ -367,7 +367,7 @@ namespace MelsaVo.Core.Services
     /// </summary>
     public sealed class MeterTransaction
     {
-        public System.DateTime Timestamp { get; set; }
+        public DateTime Timestamp { get; set; }
         public string RequestHex { get; set; }
         public string ResponseHex { get; set; }
         /// <summary>Extracted APDU bytes of the request</summary>

@@ -1,8 +1,4 @@
-using MelsaVo.Core.Utilities;
 using System;
-using System.IO.Ports;
-using MelsaVo.Core;
-using MelsaVo.Core.Models;
 
 namespace MelsaVo.Core.Services
 {
