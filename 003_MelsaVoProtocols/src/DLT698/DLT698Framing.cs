@@ -272,7 +272,7 @@ namespace MelsaVo.Protocols.DLT698
             if (string.IsNullOrWhiteSpace(address)) return result;
 
             // The address string is padded to 12 hex digits, so it fills all 6 bytes.
-            HexConverter.StringToHex(HexConverter.PadStringTo12Chars(address), result);
+            HexConverter.CopyHexStringInto(HexConverter.PadStringTo12Chars(address), result);
             return result;
         }
 

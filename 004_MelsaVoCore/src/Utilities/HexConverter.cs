@@ -67,7 +67,7 @@ namespace MelsaVo.Core.Utilities
         /// <summary>
         /// Writes the hex pairs of the text into the target, as far as both reach.
         /// </summary>
-        public static void StringToHex(string hex, byte[] target)
+        public static void CopyHexStringInto(string hex, byte[] target)
         {
             byte[] bytes = HexStringToByteArray(hex);
             Array.Copy(bytes, target, Math.Min(bytes.Length, target.Length));
