@@ -228,12 +228,12 @@ namespace App.Tiers
         private void RefreshLog()
         {
             _log.Rows.Clear();
-            foreach (var record in _selected?.GetTransactionSnapshot() ?? Array.Empty<ItemRecord>())
+            foreach (var record in _selected?.GetTransactionSnapshot() ?? Array.Empty<LogEntry>())
             {
                 int index = _log.Rows.Add(record.Timestamp.ToString("HH:mm:ss.fff", CultureInfo.InvariantCulture),
-                    record.Title, record.Subtitle, record.Url, record.Category);
-                // Failed and unmatched exchanges are logged as hidden; they are shown, marked red.
-                if (record.IsHidden)
+                    record.Title, record.Request, record.Response, record.Description);
+                // Failed and unmatched exchanges are shown marked red.
+                if (record.IsFailure)
                 {
                     _log.Rows[index].DefaultCellStyle.ForeColor = ThemeStyler.Danger;
                 }
@@ -252,7 +252,7 @@ namespace App.Tiers
             RunOnUiThread(RefreshSession);
         }
 
-        private void OnLogAppended(DeviceSession session, ItemRecord record)
+        private void OnLogAppended(DeviceSession session, LogEntry record)
         {
             RunOnUiThread(session == _selected ? (Action)RefreshSession : RefreshCards);
         }

@@ -23,8 +23,8 @@ namespace App.Tiers
         /// </summary>
         private readonly object _logLock = new object();
         private readonly object _serialLock = new object();
-        private readonly List<ItemRecord> _logEntries =
-            new List<ItemRecord>();
+        private readonly List<LogEntry> _logEntries =
+            new List<LogEntry>();
         private readonly TransactionHistory _transactionHistory =
             new TransactionHistory();
         private ExternalDeviceManager _device;
@@ -78,12 +78,12 @@ namespace App.Tiers
 
         internal event Action<DeviceSession> SessionChanged;
 
-        internal event Action<DeviceSession, ItemRecord> LogAppended;
+        internal event Action<DeviceSession, LogEntry> LogAppended;
 
         /// <summary>
         /// Returns a copy so callers can enumerate while transaction events keep appending.
         /// </summary>
-        internal IReadOnlyList<ItemRecord> GetTransactionSnapshot()
+        internal IReadOnlyList<LogEntry> GetTransactionSnapshot()
         {
             lock (_logLock)
             {
@@ -270,13 +270,13 @@ namespace App.Tiers
 
                 LastError = string.Empty;
 
-                AppendLog(new ItemRecord
+                AppendLog(new LogEntry
                 {
                     Timestamp = DateTime.Now,
                     Title = Configuration.Kind == DeviceKind.StandardSource ?
                     "Opened" : "Listening",
-                    Category = Configuration.PortName + " @ " + Configuration.BaudRate,
-                    IsPinned = true
+                    Description = Configuration.PortName + " @ " + Configuration.BaudRate,
+                    IsSuccess = true
                 });
 
                 RaiseState();
@@ -295,7 +295,7 @@ namespace App.Tiers
         }
 
         /// <summary>
-        /// Safe to call when not running; it still logs a pinned "Stopped" entry and raises a state
+        /// Safe to call when not running; it still logs a "Stopped" entry and raises a state
         /// change.
         /// </summary>
         internal void Stop()
@@ -312,12 +312,12 @@ namespace App.Tiers
 
             _device?.Close();
 
-            AppendLog(new ItemRecord
+            AppendLog(new LogEntry
             {
                 Timestamp = DateTime.Now,
                 Title = "Stopped",
-                Category = Configuration.Name,
-                IsPinned = true
+                Description = Configuration.Name,
+                IsSuccess = true
             });
 
             RaiseState();
@@ -372,15 +372,15 @@ namespace App.Tiers
                     FailureCount++;
                 }
 
-                var entry = new ItemRecord
+                var entry = new LogEntry
                 {
                     Timestamp = DateTime.Now,
                     Title = ok ? "Response" : "Failure",
-                    Subtitle = hex,
-                    Url = response,
-                    Category = description,
-                    IsPinned = ok,
-                    IsHidden = !ok
+                    Request = hex,
+                    Response = response,
+                    Description = description,
+                    IsSuccess = ok,
+                    IsFailure = !ok
                 };
 
                 AppendLog(entry);
@@ -703,16 +703,16 @@ namespace App.Tiers
                 FailureCount++;
             }
 
-            AppendLog(new ItemRecord
+            AppendLog(new LogEntry
             {
                 Timestamp = transaction.Timestamp,
                 Title = transaction.Matched ?
                 (transaction.Success ? "Response" : "Rejected") : "Unmatched",
-                Subtitle = transaction.RequestHex,
-                Url = transaction.ResponseHex,
-                Category = transaction.MatchedDescription,
-                IsPinned = transaction.Success,
-                IsHidden = !transaction.Matched,
+                Request = transaction.RequestHex,
+                Response = transaction.ResponseHex,
+                Description = transaction.MatchedDescription,
+                IsSuccess = transaction.Success,
+                IsFailure = !transaction.Matched,
                 Tag = transaction.MatchedEntry
             });
         }
@@ -732,21 +732,21 @@ namespace App.Tiers
                 FailureCount++;
             }
 
-            AppendLog(new ItemRecord
+            AppendLog(new LogEntry
             {
                 Timestamp = transaction.Timestamp,
                 Title = transaction.Success ?
                 "Response" : "Failure",
-                Subtitle = transaction.RequestHex,
-                Url = transaction.ResponseHex,
-                Category = transaction.Description,
-                IsPinned = transaction.Success,
-                IsHidden = !transaction.Success ||
+                Request = transaction.RequestHex,
+                Response = transaction.ResponseHex,
+                Description = transaction.Description,
+                IsSuccess = transaction.Success,
+                IsFailure = !transaction.Success ||
                 !transaction.RegisterFound
             });
         }
 
-        private void AppendLog(ItemRecord entry)
+        private void AppendLog(LogEntry entry)
         {
             lock (_logLock)
             {
