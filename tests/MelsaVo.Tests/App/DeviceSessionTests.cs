@@ -94,10 +94,10 @@ namespace MelsaVo.Tests.App
             }));
             Assert.False(session.SendRequestAndAwaitResponse("01 02 03", "echo", out _, out string message));
             Assert.Equal(StringDecoder.LoadString250(), message);
-            Assert.Equal("Closed", session.GetDisplayRows()[0].Hint);
+            Assert.Equal("Closed", session.GetDisplayRows()[0].Value);
 
             Assert.True(session.Start(out message), message);
-            Assert.Equal("Open", session.GetDisplayRows()[0].Hint);
+            Assert.Equal("Open", session.GetDisplayRows()[0].Value);
             var peer = Track(pair.OpenPeer());
             var echo = Task.Run(() =>
             {

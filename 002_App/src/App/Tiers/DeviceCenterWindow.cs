@@ -214,12 +214,12 @@ namespace App.Tiers
             if (!_rows.IsCurrentCellInEditMode)
             {
                 _rows.Rows.Clear();
-                foreach (var details in _selected.GetDisplayRows())
+                foreach (var row in _selected.GetDisplayRows())
                 {
-                    var entry = details.Content as MeterResponseEntry;
-                    int index = _rows.Rows.Add(details.Label, details.Hint, details.Tooltip,
+                    var entry = row.Content as MeterResponseEntry;
+                    int index = _rows.Rows.Add(row.Label, row.Value, row.Description,
                         entry == null ? string.Empty : _selected.TransactionJournal.GetHitCount(entry).ToString(CultureInfo.InvariantCulture));
-                    _rows.Rows[index].Tag = details;
+                    _rows.Rows[index].Tag = row;
                 }
             }
             RefreshLog();
@@ -410,7 +410,7 @@ namespace App.Tiers
 
         private MeterResponseEntry SelectedEntry()
         {
-            var entry = (_rows.CurrentRow?.Tag as ItemDetails)?.Content as MeterResponseEntry;
+            var entry = (_rows.CurrentRow?.Tag as DisplayRow)?.Content as MeterResponseEntry;
             if (entry == null)
             {
                 ShowMessage(false, "Select a row first.");
@@ -423,13 +423,13 @@ namespace App.Tiers
         /// </summary>
         private void OnRowEdited(object sender, DataGridViewCellEventArgs e)
         {
-            var details = _rows.Rows[e.RowIndex].Tag as ItemDetails;
+            var row = _rows.Rows[e.RowIndex].Tag as DisplayRow;
             string text = Convert.ToString(_rows.Rows[e.RowIndex].Cells[e.ColumnIndex].Value, CultureInfo.InvariantCulture);
-            if (details?.Content is uint key)
+            if (row?.Content is uint key)
             {
                 bool ok = ushort.TryParse(text, NumberStyles.None, CultureInfo.InvariantCulture, out ushort value) &&
                     _selected.SetRegisterValue(key, value);
-                ShowMessage(ok, ok ? "Register " + details.Label + " set to " + value + "." : "Enter a value from 0 to 65535.");
+                ShowMessage(ok, ok ? "Register " + row.Label + " set to " + value + "." : "Enter a value from 0 to 65535.");
                 if (!ok)
                 {
                     // Puts the stored value back in the cell.

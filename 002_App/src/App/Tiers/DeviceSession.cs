@@ -426,19 +426,19 @@ namespace App.Tiers
             return true;
         }
 
-        internal IReadOnlyList<ItemDetails> GetDisplayRows()
+        internal IReadOnlyList<DisplayRow> GetDisplayRows()
         {
 
             if (Configuration.Kind == DeviceKind.MeterSimulator ||
                 Configuration.Kind == DeviceKind.BreakerSimulator)
             {
                 return (_database?.Entries ?? Array.Empty<MeterResponseEntry>())
-                    .Select(entry => new ItemDetails
+                    .Select(entry => new DisplayRow
                     {
                         Content = entry,
                         Label = entry.RequestApdu,
-                        Hint = entry.ResponseApdu,
-                        Tooltip = entry.Description
+                        Value = entry.ResponseApdu,
+                        Description = entry.Description
                     })
                     .ToList();
             }
@@ -454,27 +454,27 @@ namespace App.Tiers
                     .ToList();
             }
 
-            return new List<ItemDetails>
+            return new List<DisplayRow>
             {
-                new ItemDetails
+                new DisplayRow
                 {
                     Label = "Serial source state",
-                    Hint = _device?.IsOpen == true ? "Open" : "Closed",
-                    Tooltip = "Connection state"
+                    Value = _device?.IsOpen == true ? "Open" : "Closed",
+                    Description = "Connection state"
                 },
 
-                new ItemDetails
+                new DisplayRow
                 {
                     Label = "COM port",
-                    Hint = StringDecoder.LoadString254(),
-                    Tooltip = "Configured serial port"
+                    Value = StringDecoder.LoadString254(),
+                    Description = "Configured serial port"
                 },
 
-                new ItemDetails
+                new DisplayRow
                 {
                     Label = "Baud rate",
-                    Hint = StringDecoder.LoadString257(),
-                    Tooltip = "Configured serial setting"
+                    Value = StringDecoder.LoadString257(),
+                    Description = "Configured serial setting"
                 }
             };
         }
@@ -858,20 +858,20 @@ namespace App.Tiers
             _device?.Dispose();
         }
 
-        private ItemDetails CreateInverterRow(
+        private DisplayRow CreateInverterRow(
             KeyValuePair<uint, RegisterDefinition> pair)
         {
-            var row = new ItemDetails();
+            var row = new DisplayRow();
             row.Content = pair.Key;
             // Key layout is slave in bits 16 to 23 and register in the low 16 bits; key
             // 0x0001_0064 shows as "01/100".
             byte slave = (byte)(pair.Key >> 16);
             row.Label = slave.ToString("00") + "/" +
                 ((ushort)pair.Key).ToString(CultureInfo.InvariantCulture);
-            row.Hint = _registerDatabase
+            row.Value = _registerDatabase
                 .GetRawValue(pair.Key)
                 .ToString(CultureInfo.InvariantCulture);
-            row.Tooltip = FormatInverterValue(
+            row.Description = FormatInverterValue(
                 pair.Value,
                 _registerDatabase.GetRawValue(pair.Key));
             return row;
