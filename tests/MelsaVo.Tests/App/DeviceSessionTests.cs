@@ -54,14 +54,14 @@ namespace MelsaVo.Tests.App
             Assert.Equal("85 01 07 40 01 02 00 01 09 06 00 00 00 00 00 01 00 00", HexConverter.ByteArrayToHexString(frame.ApduBytes));
             Assert.True(WaitFor(() => session.GetTransactionSnapshot().Any(item => item.Title == "Response")));
             var entry = (MeterResponseEntry)session.GetDisplayRows()[0].Content;
-            Assert.Equal(1, session.TransactionJournal.GetHitCount(entry));
+            Assert.Equal(1, session.HitCounter.GetHitCount(entry));
 
             byte[] unknown = DLT698Framing.BuildFrame(
                 HexConverter.HexStringToByteArray("05 01 08 40 00 02 00 00"), 0, "000000000001");
             Assert.True(peer.SendHex(HexConverter.ByteArrayToHexString(unknown), out error), error);
             Assert.True(WaitFor(() => session.GetTransactionSnapshot().Any(item => item.Title == "Unmatched")));
             Assert.Equal(new[] { 2, 1, 1 }, new[] { session.RequestCount, session.SuccessCount, session.FailureCount });
-            Assert.Equal(1, session.TransactionJournal.GetHitCount(entry));
+            Assert.Equal(1, session.HitCounter.GetHitCount(entry));
         }
 
         [Fact]

@@ -218,7 +218,7 @@ namespace App.Tiers
                 {
                     var entry = row.Content as MeterResponseEntry;
                     int index = _rows.Rows.Add(row.Label, row.Value, row.Description,
-                        entry == null ? string.Empty : _selected.TransactionJournal.GetHitCount(entry).ToString(CultureInfo.InvariantCulture));
+                        entry == null ? string.Empty : _selected.HitCounter.GetHitCount(entry).ToString(CultureInfo.InvariantCulture));
                     _rows.Rows[index].Tag = row;
                 }
             }

@@ -25,8 +25,8 @@ namespace App.Tiers
         private readonly object _serialLock = new object();
         private readonly List<LogEntry> _logEntries =
             new List<LogEntry>();
-        private readonly TransactionHistory _transactionHistory =
-            new TransactionHistory();
+        private readonly EntryHitCounter _hitCounter =
+            new EntryHitCounter();
         private ExternalDeviceManager _device;
         private MeterSimulatorService _meterService;
         private ModbusSlaveService _inverterService;
@@ -74,7 +74,7 @@ namespace App.Tiers
         internal int FailureCount { get; private set; }
         internal string LastError { get; private set; }
         internal string LoadedTemplate { get; private set; }
-        internal TransactionHistory TransactionJournal => _transactionHistory;
+        internal EntryHitCounter HitCounter => _hitCounter;
 
         internal event Action<DeviceSession> SessionChanged;
 
@@ -179,7 +179,7 @@ namespace App.Tiers
                 Configuration.DeviceAddress = NormalizeText(
                     _database.DeviceAddress);
                 LoadedTemplate = path;
-                TransactionJournal.LoadEntries(_database.Entries);
+                HitCounter.LoadEntries(_database.Entries);
             }
 
             LastError = string.Empty;
@@ -637,7 +637,7 @@ namespace App.Tiers
                 return false;
             }
 
-            // Each successful edit reloads from the saved file so memory, journal and display stay
+            // Each successful edit reloads from the saved file so memory, hit counts and display stay
             // in step with the CSV.
             if (!LoadTemplate(out message))
             {
@@ -688,7 +688,7 @@ namespace App.Tiers
         {
             // Raised from the simulator service, not under _serialLock; counters are updated
             // without locking.
-            TransactionJournal.Record(transaction);
+            HitCounter.Record(transaction);
             RequestCount++;
 
             if (transaction.Success)

@@ -8,7 +8,7 @@ namespace App.Tiers
     /// Counts how often each entry of the loaded template has answered a request. Record runs on
     /// the simulator's thread while the window reads the counts, hence the lock.
     /// </summary>
-    internal sealed class TransactionHistory
+    internal sealed class EntryHitCounter
     {
         private readonly object _lock = new object();
 
