@@ -64,7 +64,7 @@ namespace App.Tiers
                 .Select(kind => (object)new DeviceSessionConfiguration { Kind = kind }.KindDisplayName).ToArray());
             _newKind.SelectedIndex = (int)DeviceKind.MeterSimulator;
             _newName = new TextBox { Width = 180, BorderStyle = BorderStyle.FixedSingle, BackColor = ThemeStyler.Backdrop };
-            var left = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 1, RowCount = 2, BackColor = ThemeStyler.Hover };
+            var left = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 1, RowCount = 2, BackColor = ThemeStyler.PanelBack };
             left.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
             left.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             left.Controls.Add(_cards, 0, 0);

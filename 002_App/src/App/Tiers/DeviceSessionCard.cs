@@ -76,8 +76,8 @@ namespace App.Tiers
             bool isRunning,
             bool isSelected)
         {
-            BackColor = ThemeStyler.Hover;
-            _icon.BackColor = ThemeStyler.Pressed;
+            BackColor = ThemeStyler.PanelBack;
+            _icon.BackColor = ThemeStyler.BadgeBack;
             _icon.ForeColor = ThemeStyler.HeaderBack;
             _icon.Text = GetKindAbbreviation(
                 configuration.Kind);

@@ -8,8 +8,8 @@ namespace App.Tiers
     /// </summary>
     internal static class ThemeStyler
     {
-        internal static readonly Color Hover = Color.FromArgb(241, 245, 250);
-        internal static readonly Color Pressed = Color.FromArgb(220, 230, 244);
+        internal static readonly Color PanelBack = Color.FromArgb(241, 245, 250);
+        internal static readonly Color BadgeBack = Color.FromArgb(220, 230, 244);
         internal static readonly Color HeaderBack = Color.FromArgb(30, 80, 150);
         internal static readonly Color Text = Color.FromArgb(33, 37, 41);
         internal static readonly Color Muted = Color.FromArgb(110, 118, 128);
