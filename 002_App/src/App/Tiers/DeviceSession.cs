@@ -49,25 +49,25 @@ namespace App.Tiers
         internal DeviceSessionConfiguration Configuration => _configuration;
 
         internal bool IsActive
-		{
-			get
-			{
-				// A closed port is never active; for simulators the port must also have its
-				// service running.
-				if(_device?.IsOpen != true)
-				{
-					return false;
-				}
-				
-				if(Configuration.Kind == DeviceKind.StandardSource)
-				{
-					return true;
-				}
-				
-				return _meterService?.IsRunning == true ||
-					_inverterService?.IsRunning == true;
-			}
-		}
+        {
+            get
+            {
+                // A closed port is never active; for simulators the port must also have its
+                // service running.
+                if (_device?.IsOpen != true)
+                {
+                    return false;
+                }
+
+                if (Configuration.Kind == DeviceKind.StandardSource)
+                {
+                    return true;
+                }
+
+                return _meterService?.IsRunning == true ||
+                    _inverterService?.IsRunning == true;
+            }
+        }
 
         internal int RequestCount { get; private set; }
         internal int SuccessCount { get; private set; }
@@ -252,7 +252,7 @@ namespace App.Tiers
 
             try
             {
-                if(Configuration.Kind == DeviceKind.MeterSimulator ||
+                if (Configuration.Kind == DeviceKind.MeterSimulator ||
                         Configuration.Kind == DeviceKind.BreakerSimulator)
                 {
                     // The match mode is taken from the database each start because the template
@@ -260,7 +260,7 @@ namespace App.Tiers
                     _meterService.FullFrameMatch = _database.IsFullFrameProtocol;
                     _meterService.Start(_device, _database);
                 }
-                else if(Configuration.Kind == DeviceKind.InverterSimulator)
+                else if (Configuration.Kind == DeviceKind.InverterSimulator)
                 {
                     // Slave address 0 is Modbus broadcast, so it is replaced by 1 for the
                     // simulated slave.
@@ -282,7 +282,7 @@ namespace App.Tiers
                 RaiseState();
                 return true;
             }
-            catch(Exception exception)
+            catch (Exception exception)
             {
                 // Closing the port on failure keeps IsActive false so the device can be started
                 // again.
@@ -372,7 +372,7 @@ namespace App.Tiers
                     FailureCount++;
                 }
 
-                var entry = new LogEntry
+                AppendLog(new LogEntry
                 {
                     Timestamp = DateTime.Now,
                     Title = ok ? "Response" : "Failure",
@@ -381,9 +381,7 @@ namespace App.Tiers
                     Description = description,
                     IsSuccess = ok,
                     IsFailure = !ok
-                };
-
-                AppendLog(entry);
+                });
                 return ok;
             }
         }
@@ -428,7 +426,6 @@ namespace App.Tiers
 
         internal IReadOnlyList<DisplayRow> GetDisplayRows()
         {
-
             if (Configuration.Kind == DeviceKind.MeterSimulator ||
                 Configuration.Kind == DeviceKind.BreakerSimulator)
             {
@@ -629,8 +626,8 @@ namespace App.Tiers
             TemplateLoadResult result,
             out string message)
         {
-			message = string.Empty;
-			
+            message = string.Empty;
+
             if (result == null || !result.Success)
             {
                 message = result?.Message ?? "The operation failed.";
