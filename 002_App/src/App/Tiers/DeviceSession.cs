@@ -139,7 +139,7 @@ namespace App.Tiers
             }
             else
             {
-                path = files.FirstOrDefault(IsDefaultTemplateCandidate) ??
+                path = files.FirstOrDefault(IsConfiguredTemplate) ??
                     files[0];
             }
 
@@ -645,7 +645,7 @@ namespace App.Tiers
             return true;
         }
 
-        private bool IsDefaultTemplateCandidate(string path)
+        private bool IsConfiguredTemplate(string path)
         {
             return string.Equals(
                 path,
@@ -799,7 +799,7 @@ namespace App.Tiers
             }
 
             // A scale of 0 or 1 shows no scaled value. Example: raw 2305 with scale 10 and unit
-            // "V" gives "Name = 2305.5V" style text, here "230.5V".
+            // "V" gives "Name = 230.500V".
             if (Math.Abs(definition.ScaleFactor) > double.Epsilon &&
                 Math.Abs(definition.ScaleFactor - 1.0) > double.Epsilon)
             {
