@@ -1,86 +1,21 @@
 using System;
 using System.Collections.Generic;
 
-namespace MelsaVo.Protocols
+namespace MelsaVo.Protocols;
+
+/// <summary>
+/// Contract for a meter protocol: requests are built from command names, and responses are
+/// validated and parsed into results.
+/// </summary>
+public interface IProtocol
 {
-    /// <summary>
-    /// Represents the result of parsing protocol data
-    /// </summary>
-    public class ProtocolParseResult
-    {
-        /// <summary>
-        /// Indicates if parsing was successful
-        /// </summary>
-        public bool Success { get; set; }
+    string ProtocolName { get; }
+    string ProtocolVersion { get; }
 
-        /// <summary>
-        /// Error message if parsing failed
-        /// </summary>
-        public string ErrorMessage { get; set; }
+    event EventHandler<ProtocolParseResult> DataParsed;
 
-        /// <summary>
-        /// List of parsed data items
-        /// </summary>
-        public List<ProtocolDataItem> DataItems { get; set; }
-
-        /// <summary>
-        /// Raw data in hex string format
-        /// </summary>
-        public string RawDataHex { get; set; }
-
-        /// <summary>
-        /// Timestamp when data was parsed
-        /// </summary>
-        public DateTime Timestamp { get; set; }
-
-        /// <summary>
-        /// Success starts false, so a result counts as failed until a parser sets it.
-        /// </summary>
-        public ProtocolParseResult()
-        {
-            // Starts as an empty list rather than null, so callers can add items or enumerate it
-            // at once; a failed parse still carries an empty list unless a caller sets it to null.
-            DataItems = new List<ProtocolDataItem>();
-            // Local time, not UTC, taken when the object is built, which may come before the
-            // actual decoding; values from different machines or time zones do not compare
-            // directly.
-            Timestamp = DateTime.Now;
-        }
-    }
-
-    /// <summary>
-    /// Represents a single data item from protocol parsing
-    /// </summary>
-    public class ProtocolDataItem
-    {
-        /// <summary>
-        /// Name/label of the data item
-        /// </summary>
-        public string Name { get; set; }
-
-        /// <summary>
-        /// Protocol identifier
-        /// </summary>
-        public string Identifier { get; set; }
-
-        /// <summary>
-        /// Formatted value
-        /// </summary>
-        public string Value { get; set; }
-
-        /// <summary>
-        /// Unit of measurement (if applicable)
-        /// </summary>
-        public string Unit { get; set; }
-
-        /// <summary>
-        /// Original data type
-        /// </summary>
-        public string DataType { get; set; }
-
-        /// <summary>
-        /// Raw bytes
-        /// </summary>
-        public byte[] RawBytes { get; set; }
-    }
+    byte[] BuildRequest(string command, Dictionary<string, object>? parameters = null);
+    ProtocolParseResult ParseResponse(byte[] data);
+    bool ValidateFrame(byte[] data);
+    string[] GetSupportedCommands();
 }
