@@ -1,5 +1,3 @@
-using MelsaVo.Protocols.DLT698.DataTypes;
-
 namespace MelsaVo.Protocols.DLT698.Model
 {
     /// <summary>
@@ -16,12 +14,5 @@ namespace MelsaVo.Protocols.DLT698.Model
         InvalidHeaderChecksum,
         InvalidFrameChecksum,
         InvalidApdu
-    }
-
-    public enum Dlt698ServiceType
-    {
-        Unknown,
-        GetResponseNormal,
-        GetResponseList
     }
 }
