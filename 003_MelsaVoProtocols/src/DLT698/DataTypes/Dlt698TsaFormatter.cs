@@ -25,7 +25,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
 
             if (content.Length == 0)
             {
-                return Texten.Dlt698EmptyTsa;
+                return Dlt698Messages.Dlt698EmptyTsa;
             }
 
             byte firstByte = content[0];
@@ -43,11 +43,11 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
             switch (addressType)
             {
                 case 0:
-                    addressText = Texten.Dlt698AddressSingle;
+                    addressText = Dlt698Messages.Dlt698AddressSingle;
                     break;
 
                 case 1:
-                    addressText = Texten.Dlt698AddressGroup;
+                    addressText = Dlt698Messages.Dlt698AddressGroup;
                     break;
 
                 case 2:
@@ -59,8 +59,8 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
                             content.Length,
                             firstByte,
                             logicAddress,
-                            Texten.Dlt698AddressWildcard,
-                            configuredLength) + Texten.Dlt698HeaderTooShort;
+                            Dlt698Messages.Dlt698AddressWildcard,
+                            configuredLength) + Dlt698Messages.Dlt698HeaderTooShort;
                     }
 
                     // That extra byte is shown as a decimal number, and the address bytes then
@@ -70,7 +70,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
                     break;
 
                 default:
-                    addressText = Texten.Dlt698AddressUnknown;
+                    addressText = Dlt698Messages.Dlt698AddressUnknown;
                     break;
             }
 
@@ -99,7 +99,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
                 configuredLength);
 
             result +=
-                Texten.Dlt698AddressBytesPrefix +
+                Dlt698Messages.Dlt698AddressBytesPrefix +
                 HexConverter.ByteArrayToHexString(
                     addressBytes,
                     string.Empty);
@@ -109,7 +109,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
             if (actualPayloadLength < configuredLength)
             {
                 return result + string.Format(
-                    Texten.Dlt698AddressBytesTruncatedFormat,
+                    Dlt698Messages.Dlt698AddressBytesTruncatedFormat,
                     configuredLength,
                     actualPayloadLength);
             }
@@ -126,10 +126,10 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
                     .ToArray();
 
                 result +=
-                    Texten.Dlt698TailDataPrefix +
+                    Dlt698Messages.Dlt698TailDataPrefix +
                     HexConverter.ByteArrayToHexString(
                         extraBytes,
-                        Texten.EmptyText);
+                        Dlt698Messages.EmptyText);
             }
 
             return result;
@@ -151,28 +151,28 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
             switch (logicAddress)
             {
                 case 0:
-                    logicText = Texten.Dlt698LogicPhysical;
+                    logicText = Dlt698Messages.Dlt698LogicPhysical;
                     break;
 
                 case 1:
-                    logicText = Texten.Dlt698LogicRelay;
+                    logicText = Dlt698Messages.Dlt698LogicRelay;
                     break;
 
                 case 2:
-                    logicText = Texten.Dlt698LogicExtended;
+                    logicText = Dlt698Messages.Dlt698LogicExtended;
                     break;
 
                 default:
-                    logicText = Texten.Dlt698LogicReserved;
+                    logicText = Dlt698Messages.Dlt698LogicReserved;
                     break;
             }
 
             return string.Format(
-                Texten.Dlt698TsaHeaderFormat,
+                Dlt698Messages.Dlt698TsaHeaderFormat,
                 rawContentLength,
                 firstByte) +
                 string.Format(
-                    Texten.Dlt698TsaSemanticsFormat,
+                    Dlt698Messages.Dlt698TsaSemanticsFormat,
                     logicText,
                     addressText,
                     configuredLength);

@@ -32,12 +32,12 @@ namespace MelsaVo.Protocols.DLT698.Framing
                 return CreateInvalidResult(
                     Array.Empty<byte>(),
                     Dlt698ParseError.EmptyInput,
-                    Texten.Dlt698EmptyInputExpecting68,
+                    Dlt698Messages.Dlt698EmptyInputExpecting68,
                     -1,
                     0,
-                    Texten.Dlt698InputField,
-                    Texten.Dlt698ExpectedFrameStart,
-                    Texten.Dlt698ActualEmptyInput);
+                    Dlt698Messages.Dlt698InputField,
+                    Dlt698Messages.Dlt698ExpectedFrameStart,
+                    Dlt698Messages.Dlt698ActualEmptyInput);
             }
 
             // Stray bytes before the first 0x68 are dropped, and every offset below is counted
@@ -52,12 +52,12 @@ namespace MelsaVo.Protocols.DLT698.Framing
                 return CreateInvalidResult(
                     normalizedFrame,
                     Dlt698ParseError.IncompleteFrame,
-                    Texten.Dlt698FrameBytesInsufficient,
+                    Dlt698Messages.Dlt698FrameBytesInsufficient,
                     normalizedFrame.Length,
                     0,
-                    Texten.LengthField,
-                    Texten.MinimumAtLeast,
-                    normalizedFrame.Length + Texten.Byte);
+                    Dlt698Messages.LengthField,
+                    Dlt698Messages.MinimumAtLeast,
+                    normalizedFrame.Length + Dlt698Messages.Byte);
             }
 
             // This only fails when the input has no 0x68 at all, because normalization otherwise
@@ -67,13 +67,13 @@ namespace MelsaVo.Protocols.DLT698.Framing
                 return CreateInvalidResult(
                     normalizedFrame,
                     Dlt698ParseError.InvalidStartChar,
-                    Texten.Dlt698InvalidStartCharExpecting68,
+                    Dlt698Messages.Dlt698InvalidStartCharExpecting68,
                     0,
                     1,
-                    Texten.StartDelimiter,
-                    Texten.Dlt698ExpectedStartDelimiter,
+                    Dlt698Messages.StartDelimiter,
+                    Dlt698Messages.Dlt698ExpectedStartDelimiter,
                     normalizedFrame[0]
-                        .ToString(Texten.Dlt698HexByteFormat));
+                        .ToString(Dlt698Messages.Dlt698HexByteFormat));
             }
 
             if (normalizedFrame[normalizedFrame.Length - 1] != 0x16)
@@ -81,13 +81,13 @@ namespace MelsaVo.Protocols.DLT698.Framing
                 return CreateInvalidResult(
                     normalizedFrame,
                     Dlt698ParseError.InvalidEndChar,
-                    Texten.Dlt698InvalidEndCharExpecting16,
+                    Dlt698Messages.Dlt698InvalidEndCharExpecting16,
                     normalizedFrame.Length - 1,
                     1,
-                    Texten.EndDelimiter,
-                    Texten.Dlt698ExpectedEndDelimiter,
+                    Dlt698Messages.EndDelimiter,
+                    Dlt698Messages.Dlt698ExpectedEndDelimiter,
                     normalizedFrame[normalizedFrame.Length - 1]
-                        .ToString(Texten.Dlt698HexByteFormat));
+                        .ToString(Dlt698Messages.Dlt698HexByteFormat));
             }
 
             // The length field is little-endian, and only its low 14 bits count. It excludes the
@@ -105,10 +105,10 @@ namespace MelsaVo.Protocols.DLT698.Framing
                 return CreateInvalidResult(
                     normalizedFrame,
                     Dlt698ParseError.IncompleteFrame,
-                    Texten.Dlt698FrameLengthMismatch,
+                    Dlt698Messages.Dlt698FrameLengthMismatch,
                     1,
                     2,
-                    Texten.LengthField,
+                    Dlt698Messages.LengthField,
                     (normalizedFrame.Length - 2)
                         .ToString(
                             CultureInfo.InvariantCulture),
@@ -181,12 +181,12 @@ namespace MelsaVo.Protocols.DLT698.Framing
                 return CreateInvalidResult(
                     normalizedFrame,
                     Dlt698ParseError.IncompleteFrame,
-                    Texten.Dlt698AddressFieldExceeds,
+                    Dlt698Messages.Dlt698AddressFieldExceeds,
                     realOffset,
                     1,
-                    Texten.Dlt698AddressFeatureField,
-                    Texten.Dlt698LeastFrameStructure,
-                    Texten.Dlt698AtLeast12Bytes);
+                    Dlt698Messages.Dlt698AddressFeatureField,
+                    Dlt698Messages.Dlt698LeastFrameStructure,
+                    Dlt698Messages.Dlt698AtLeast12Bytes);
             }
 
             ushort declaredHeaderChecksum =
@@ -210,14 +210,14 @@ namespace MelsaVo.Protocols.DLT698.Framing
                 return CreateInvalidResult(
                     normalizedFrame,
                     Dlt698ParseError.InvalidHeaderChecksum,
-                    Texten.Dlt698HcsChecksumMismatch,
+                    Dlt698Messages.Dlt698HcsChecksumMismatch,
                     hcsOffset,
                     2,
-                    Texten.HeaderChecksumField,
+                    Dlt698Messages.HeaderChecksumField,
                     calculatedHeaderChecksum
-                        .ToString(Texten.Dlt698HexByte),
+                        .ToString(Dlt698Messages.Dlt698HexByte),
                     declaredHeaderChecksum
-                        .ToString(Texten.Dlt698HexByte));
+                        .ToString(Dlt698Messages.Dlt698HexByte));
             }
 
             ushort declaredFrameChecksum =
@@ -239,14 +239,14 @@ namespace MelsaVo.Protocols.DLT698.Framing
                 return CreateInvalidResult(
                     normalizedFrame,
                     Dlt698ParseError.InvalidFrameChecksum,
-                    Texten.Dlt698FrameChecksumMismatch,
+                    Dlt698Messages.Dlt698FrameChecksumMismatch,
                     fcsOffset,
                     2,
-                    Texten.FrameChecksumField,
+                    Dlt698Messages.FrameChecksumField,
                     calculatedFrameChecksum
-                        .ToString(Texten.Dlt698HexByte),
+                        .ToString(Dlt698Messages.Dlt698HexByte),
                     declaredFrameChecksum
-                        .ToString(Texten.Dlt698HexByte));
+                        .ToString(Dlt698Messages.Dlt698HexByte));
             }
 
             byte[] addressBytes =

@@ -104,7 +104,7 @@ namespace MelsaVo.Protocols.DLT698.Infrastructure
             if (count < 0 || Remaining < count)
             {
                 throw new InvalidOperationException(
-                    Texten.Dlt698SequentialReadBeyond);
+                    Dlt698Messages.Dlt698SequentialReadBeyond);
             }
         }
     }

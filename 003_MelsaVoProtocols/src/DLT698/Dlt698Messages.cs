@@ -3,7 +3,7 @@ namespace MelsaVo.Protocols.DLT698
     /// <summary>
     /// Messages and labels of the frame parser, the TSA formatter and the byte reader.
     /// </summary>
-    public static class Texten
+    public static class Dlt698Messages
     {
         // Frame parser: messages, fields and expected/actual values.
         public const string Dlt698EmptyInputExpecting68 = "Empty input; expecting a frame starting with 68.";
