@@ -13,7 +13,7 @@ namespace MelsaVo.Protocols.DLT698
         public const string Dlt698FrameBytesInsufficient = "Too few bytes for a frame.";
         public const string LengthField = "Length field";
         public const string MinimumAtLeast = "Minimum: at least 12 bytes";
-        public const string Byte = " bytes";
+        public const string BytesSuffix = " bytes";
         public const string Dlt698InvalidStartCharExpecting68 = "Invalid start character; expecting 68.";
         public const string StartDelimiter = "Start delimiter";
         public const string Dlt698ExpectedStartDelimiter = "68";
@@ -34,7 +34,7 @@ namespace MelsaVo.Protocols.DLT698
         public const string Dlt698HexByteFormat = "X2";
 
         /// <summary>Number format of a two-byte checksum.</summary>
-        public const string Dlt698HexByte = "X4";
+        public const string Dlt698HexWordFormat = "X4";
 
         // TSA formatter: {0} content length, {1} feature byte; then {0} logic address,
         // {1} address type, {2} address length.

@@ -57,7 +57,7 @@ namespace MelsaVo.Protocols.DLT698.Framing
                     0,
                     Dlt698Messages.LengthField,
                     Dlt698Messages.MinimumAtLeast,
-                    normalizedFrame.Length + Dlt698Messages.Byte);
+                    normalizedFrame.Length + Dlt698Messages.BytesSuffix);
             }
 
             // This only fails when the input has no 0x68 at all, because normalization otherwise
@@ -215,9 +215,9 @@ namespace MelsaVo.Protocols.DLT698.Framing
                     2,
                     Dlt698Messages.HeaderChecksumField,
                     calculatedHeaderChecksum
-                        .ToString(Dlt698Messages.Dlt698HexByte),
+                        .ToString(Dlt698Messages.Dlt698HexWordFormat),
                     declaredHeaderChecksum
-                        .ToString(Dlt698Messages.Dlt698HexByte));
+                        .ToString(Dlt698Messages.Dlt698HexWordFormat));
             }
 
             ushort declaredFrameChecksum =
@@ -244,9 +244,9 @@ namespace MelsaVo.Protocols.DLT698.Framing
                     2,
                     Dlt698Messages.FrameChecksumField,
                     calculatedFrameChecksum
-                        .ToString(Dlt698Messages.Dlt698HexByte),
+                        .ToString(Dlt698Messages.Dlt698HexWordFormat),
                     declaredFrameChecksum
-                        .ToString(Dlt698Messages.Dlt698HexByte));
+                        .ToString(Dlt698Messages.Dlt698HexWordFormat));
             }
 
             byte[] addressBytes =
