@@ -23,41 +23,41 @@ namespace MelsaVo.Protocols.DLT698
             var attribute = useMethod14 ? AttributeIds.FileMethod14 : AttributeIds.FileTransfer;
 
             // 按严格AXDR顺序：Data CHOICE + Attribute + Sequence标签 + 8个字段
-            string apdu = DataFormatString.FileAttributePrefix + oad + DataFormatString.AttributeSeparator + attribute + DataFormatString.SequenceTag;
+            string apdu = DataFormatConstants.FileAttributePrefix + oad + DataFormatConstants.AttributeSeparator + attribute + DataFormatConstants.SequenceTag;
 
             // 1. 文件名称 (octet-string)
             byte nameLen = (byte)fileName.Length;
             // The length is the character count cast to a byte and written through TwoDigitFormat;
             // names over 255 characters wrap, and it matches the encoded byte count only for
             // ASCII-only names.
-            apdu += DataFormatString.OctetStringTag + nameLen.ToString(DataFormatString.TwoDigitFormat) + DataFormatString.DataSeparator;
-            apdu += Core.Utilities.HexConverter.ByteArrayToHexString(Encoding.ASCII.GetBytes(fileName), DataFormatString.DataSeparator) + DataFormatString.DataSeparator;
+            apdu += DataFormatConstants.OctetStringTag + nameLen.ToString(DataFormatConstants.TwoDigitFormat) + DataFormatConstants.DataSeparator;
+            apdu += Core.Utilities.HexConverter.ByteArrayToHexString(Encoding.ASCII.GetBytes(fileName), DataFormatConstants.DataSeparator) + DataFormatConstants.DataSeparator;
 
             // 2. 文件路径 (octet-string)
             byte pathLen = (byte)filePath.Length;
-            apdu += DataFormatString.OctetStringTag + pathLen.ToString(DataFormatString.TwoDigitFormat) + DataFormatString.DataSeparator;
-            apdu += Core.Utilities.HexConverter.ByteArrayToHexString(Encoding.ASCII.GetBytes(filePath), DataFormatString.DataSeparator) + DataFormatString.DataSeparator;
+            apdu += DataFormatConstants.OctetStringTag + pathLen.ToString(DataFormatConstants.TwoDigitFormat) + DataFormatConstants.DataSeparator;
+            apdu += Core.Utilities.HexConverter.ByteArrayToHexString(Encoding.ASCII.GetBytes(filePath), DataFormatConstants.DataSeparator) + DataFormatConstants.DataSeparator;
 
             // 3. 文件大小 (double-long-unsigned)
-            apdu += DataFormatString.DoubleLongUnsignedTag + fileSize.ToString(DataFormatString.EightDigitFormat) + DataFormatString.DataSeparator;
+            apdu += DataFormatConstants.DoubleLongUnsignedTag + fileSize.ToString(DataFormatConstants.EightDigitFormat) + DataFormatConstants.DataSeparator;
 
             // 4. 描述符 (null) - 略过
-            apdu += DataFormatString.DataNull;
+            apdu += DataFormatConstants.DataNull;
 
             // 5. 版本比较操作 (bool) - 略过
-            apdu += DataFormatString.DataFalse;
+            apdu += DataFormatConstants.DataFalse;
 
             // 6. 保持升级成功标识 (bool) - 略过
-            apdu += DataFormatString.DataFalse;
+            apdu += DataFormatConstants.DataFalse;
 
             // 7. 文件分块大小 (long-unsigned) - 每个数据块的大小
-            apdu += DataFormatString.LongUnsignedTag + filePackSize.ToString(DataFormatString.FourDigitFormat) + DataFormatString.DataSeparator;
+            apdu += DataFormatConstants.LongUnsignedTag + filePackSize.ToString(DataFormatConstants.FourDigitFormat) + DataFormatConstants.DataSeparator;
 
             // 8. 是否有调度文件 (bool) - 略过
-            apdu += DataFormatString.DataFalse;
+            apdu += DataFormatConstants.DataFalse;
 
             // 9. CRC校验类型 (enum)
-            apdu += DataFormatString.EnumTag + crcType.ToString(DataFormatString.TwoDigitFormat) + DataFormatString.DataSeparator;
+            apdu += DataFormatConstants.EnumTag + crcType.ToString(DataFormatConstants.TwoDigitFormat) + DataFormatConstants.DataSeparator;
 
             // 10. 校验串 (octet-string)
             if (!string.IsNullOrEmpty(crcValue) && crcValue.Length > 2)
@@ -66,24 +66,24 @@ namespace MelsaVo.Protocols.DLT698
                 // gives a length of 04; a value of two characters or fewer is sent as an empty
                 // octet-string.
                 int crcLen = crcValue.Length / 2;
-                apdu += DataFormatString.OctetStringTag + crcLen.ToString(DataFormatString.TwoDigitFormat) + DataFormatString.DataSeparator;
+                apdu += DataFormatConstants.OctetStringTag + crcLen.ToString(DataFormatConstants.TwoDigitFormat) + DataFormatConstants.DataSeparator;
                 // The CRC text is appended as-is, so it has to already be hex digits in the
                 // separator format the final hex parser expects.
-                apdu += crcValue + DataFormatString.DataSeparator;
+                apdu += crcValue + DataFormatConstants.DataSeparator;
             }
             else
             {
-                apdu += DataFormatString.OctetStringEmpty; // 空字符串
+                apdu += DataFormatConstants.OctetStringEmpty; // 空字符串
             }
 
             // Method14需要添加请求机数
             if (useMethod14)
             {
-                apdu += DataFormatString.RequestMachineCount;
+                apdu += DataFormatConstants.RequestMachineCount;
             }
 
             // PIID-ACD标准格式
-            apdu += DataFormatString.PiidAcdByte;
+            apdu += DataFormatConstants.PiidAcdByte;
 
             return Core.Utilities.HexConverter.HexStringToByteArray(apdu);
         }
@@ -94,29 +94,29 @@ namespace MelsaVo.Protocols.DLT698
         /// </summary>
         public static byte[] BuildFileDataBlock(byte[] data, int size, int sequence)
         {
-            string apdu = DataFormatString.FileMethodSinglePrefix;
+            string apdu = DataFormatConstants.FileMethodSinglePrefix;
 
             // 分块序号
-            apdu += DataFormatString.LongUnsignedTag + sequence.ToString(DataFormatString.FourDigitFormat) + DataFormatString.DataSeparator;
+            apdu += DataFormatConstants.LongUnsignedTag + sequence.ToString(DataFormatConstants.FourDigitFormat) + DataFormatConstants.DataSeparator;
 
             // 数据体长度 (GBDL格式): 短格式直接用长度值，长格式用0x82+2字节
             if (size > 127)
             {
                 // Sizes above 127 take the two-byte long-length form; 127 or less use the
                 // single-byte short form.
-                apdu += DataFormatString.TwoByteLengthTag + size.ToString(DataFormatString.FourDigitFormat) + DataFormatString.DataSeparator;
+                apdu += DataFormatConstants.TwoByteLengthTag + size.ToString(DataFormatConstants.FourDigitFormat) + DataFormatConstants.DataSeparator;
             }
             else
             {
-                apdu += DataFormatString.OctetStringTag + size.ToString(DataFormatString.TwoDigitFormat) + DataFormatString.DataSeparator;
+                apdu += DataFormatConstants.OctetStringTag + size.ToString(DataFormatConstants.TwoDigitFormat) + DataFormatConstants.DataSeparator;
             }
 
             // 取实际需要的数据
             byte[] actualData = size < data.Length ? data.Take(size).ToArray() : data;
-            apdu += Core.Utilities.HexConverter.ByteArrayToHexString(actualData, DataFormatString.DataSeparator) + DataFormatString.DataSeparator;
+            apdu += Core.Utilities.HexConverter.ByteArrayToHexString(actualData, DataFormatConstants.DataSeparator) + DataFormatConstants.DataSeparator;
 
             // PIID-ACD
-            apdu += DataFormatString.PiidAcdByte;
+            apdu += DataFormatConstants.PiidAcdByte;
 
             return Core.Utilities.HexConverter.HexStringToByteArray(apdu);
         }
@@ -468,7 +468,7 @@ namespace MelsaVo.Protocols.DLT698
                     int len = data[i++];
                     byte[] address = new byte[len];
                     Array.Copy(data, i, address, 0, len);
-                    return HexConverter.ByteArrayToHexString(address, DataFormatString.EmptyString);
+                    return HexConverter.ByteArrayToHexString(address, DataFormatConstants.EmptyString);
                 }
             }
             catch (Exception) { }

@@ -1,12 +1,10 @@
-global using DataFormatConstants = MelsaVo.Protocols.DLT698.DataFormatString;
-
 namespace MelsaVo.Protocols.DLT698
 {
     /// <summary>
     /// Hex pieces of the DL/T 698.45 APDUs that <see cref="DLT698ApduBuilder"/> joins, A-XDR tags,
-    /// separators and number formats. DataFormatConstants is the same class under a second name.
+    /// separators and number formats.
     /// </summary>
-    public static class DataFormatString
+    public static class DataFormatConstants
     {
         public const string DataSeparator = " ";
         public const string AttributeSeparator = " ";
