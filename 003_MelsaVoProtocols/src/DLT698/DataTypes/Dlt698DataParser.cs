@@ -32,7 +32,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
         /// <summary>
         /// 列表类字段允许的最大元素个数（防止超长变长字段拖垮内存）。
         /// </summary>
-        private const int MaxStringLength = 4096;
+        private const int MaxElementCount = 4096;
 
 
         /// <summary>
@@ -165,9 +165,9 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
                 case 0x55:
                     return ParseTsa(reader, start);
                 case 0x56:
-                    return ParseOperatorAddress(reader, start, Dlt698DataType.Mac, "Empty");
+                    return ParseOctetStringAs(reader, start, Dlt698DataType.Mac, "Empty");
                 case 0x57:
-                    return ParseOperatorAddress(reader, start, Dlt698DataType.Rn, "Empty");
+                    return ParseOctetStringAs(reader, start, Dlt698DataType.Rn, "Empty");
                 case 0x58:
                     return ParseRegion(reader, start, depth);
                 case 0x59:
@@ -572,7 +572,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
                 };
             }
 
-            string display = FormatYear(year, month, day, hour, minute, second)
+            string display = FormatInvalidDateTime(year, month, day, hour, minute, second)
                              + string.Format(CultureInfo.InvariantCulture, " ms={0:D3} dow={1}", Math.Min(999, Math.Max(0, millisecond)), dayOfWeek);
             return new Dlt698DataValue
             {
@@ -629,7 +629,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
             return true;
         }
 
-        private static string FormatYear(int year, int month, int day, int hour, int minute, int second)
+        private static string FormatInvalidDateTime(int year, int month, int day, int hour, int minute, int second)
         {
             // Year 0 or 65535 and month or day 0 or 255 are shown as FF placeholders, so
             // unspecified fields read as FF in the fallback text.
@@ -644,7 +644,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
             return s + "-" + m + "-" + d + " " + hourText + ":" + minuteText + ":" + secondText + " (invalid)";
         }
 
-        private static string FormatYear(int y, int m, int d, int week)
+        private static string FormatInvalidDate(int y, int m, int d, int week)
         {
             string s = (y == 65535 || y == 0) ? "FFFF" : y.ToString("D4", CultureInfo.InvariantCulture);
             string mn = (m == 255 || m == 0) ? "FF" : m.ToString("D2", CultureInfo.InvariantCulture);
@@ -677,7 +677,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
                 };
             }
 
-            string display = FormatYear(year, month, day, week);
+            string display = FormatInvalidDate(year, month, day, week);
             return new Dlt698DataValue
             {
                 DataType = Dlt698DataType.Date,
@@ -735,7 +735,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
                 };
             }
 
-            string display = FormatYear(year, month, day, hour, minute, second);
+            string display = FormatInvalidDateTime(year, month, day, hour, minute, second);
             return new Dlt698DataValue
             {
                 DataType = Dlt698DataType.DateTimeS,
@@ -850,7 +850,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
             };
         }
 
-        private static Dlt698DataValue ParseOperatorAddress(ByteReader reader, int start, Dlt698DataType type, string emptyText)
+        private static Dlt698DataValue ParseOctetStringAs(ByteReader reader, int start, Dlt698DataType type, string emptyText)
         {
             byte[] bytes = ReadLengthPrefixed(reader);
             return new Dlt698DataValue
@@ -920,15 +920,15 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
                 ConsumedLength = reader.Position - start
             };
         }
-        private static void EnsureByteCount(int length, string label)
+        private static void EnsureElementCount(int length, string label)
         {
             // This caps element counts at 4096 before a loop starts, so a corrupt count cannot
             // drive thousands of iterations. It does not check remaining bytes; a short buffer is
             // caught later by the per-item reads.
-            if (length < 0 || length > MaxStringLength)
+            if (length < 0 || length > MaxElementCount)
             {
                 throw new InvalidOperationException(
-                    string.Format(CultureInfo.InvariantCulture, "Dlt698DataParser: {0} length {1} out of range [0,{2}].", label, length, MaxStringLength));
+                    string.Format(CultureInfo.InvariantCulture, "Dlt698DataParser: {0} length {1} out of range [0,{2}].", label, length, MaxElementCount));
             }
         }
         public static Dlt698DataValue ParseRsd(ByteReader reader, int start)
@@ -985,9 +985,9 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
                 case 3: // 选择多个记录
                 {
                     // Choice 3 uses an A-XDR length, not a single byte, so the count can exceed
-                    // 255 up to the MaxStringLength cap.
+                    // 255 up to the MaxElementCount cap.
                     int count = ParseLength(reader);
-                    EnsureByteCount(count, "SelectFixN");
+                    EnsureElementCount(count, "SelectFixN");
                     for (int i = 0; i < count; i++)
                     {
                         var single = ParseSelectFixRange(reader, depth);
@@ -1052,7 +1052,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
                 case 11:
                 {
                     int count = ParseLength(reader);
-                    EnsureByteCount(count, "RelatedChoice");
+                    EnsureElementCount(count, "RelatedChoice");
                     for (int i = 0; i < count; i++)
                     {
                         // Nested selectors are parsed untagged at depth + 1, so a chain of choice
@@ -1165,7 +1165,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
         }
 
         /// <summary>
-        /// Every list choice reads its count with ParseLength and caps it with EnsureByteCount
+        /// Every list choice reads its count with ParseLength and caps it with EnsureElementCount
         /// before looping. Element reads then throw if bytes run out.
         /// </summary>
         private static Dlt698DataValue ParseMs(ByteReader reader, int start, int depth)
@@ -1185,7 +1185,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
                 case 2:
                 {
                     int count = ParseLength(reader);
-                    EnsureByteCount(count, "UserTypeList");
+                    EnsureElementCount(count, "UserTypeList");
                     for (int i = 0; i < count; i++)
                     {
                         items.Add(ParseUnsigned(reader, reader.Position));
@@ -1197,7 +1197,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
                 case 3:
                 {
                     int count = ParseLength(reader);
-                    EnsureByteCount(count, "TsaList");
+                    EnsureElementCount(count, "TsaList");
                     for (int i = 0; i < count; i++)
                     {
                         items.Add(ParseTsa(reader, reader.Position));
@@ -1209,7 +1209,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
                 case 4:
                 {
                     int count = ParseLength(reader);
-                    EnsureByteCount(count, "MeterList");
+                    EnsureElementCount(count, "MeterList");
                     for (int i = 0; i < count; i++)
                     {
                         items.Add(ParseLongUnsigned(reader, reader.Position));
@@ -1239,7 +1239,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
                     }
 
                     int count = ParseLength(reader);
-                    EnsureByteCount(count, "RegionList " + typeName);
+                    EnsureElementCount(count, "RegionList " + typeName);
                     for (int i = 0; i < count; i++)
                     {
                         items.Add(ParseRegion(reader, reader.Position, depth + 1));
@@ -1251,7 +1251,7 @@ namespace MelsaVo.Protocols.DLT698.DataTypes
                 case 8:
                 {
                     int count = ParseLength(reader);
-                    EnsureByteCount(count, "SffList");
+                    EnsureElementCount(count, "SffList");
                     for (int i = 0; i < count; i++)
                     {
                         items.Add(ParseLongUnsigned(reader, reader.Position));
