@@ -62,7 +62,7 @@ namespace MelsaVo.Protocols.DLT698.Framing
 
             // This only fails when the input has no 0x68 at all, because normalization otherwise
             // guarantees a leading 0x68.
-            if (normalizedFrame[0] != 0x68)
+            if (normalizedFrame[0] != DLT698Framing.FRAME_START)
             {
                 return CreateInvalidResult(
                     normalizedFrame,
@@ -76,7 +76,7 @@ namespace MelsaVo.Protocols.DLT698.Framing
                         .ToString(Dlt698Messages.Dlt698HexByteFormat));
             }
 
-            if (normalizedFrame[normalizedFrame.Length - 1] != 0x16)
+            if (normalizedFrame[normalizedFrame.Length - 1] != DLT698Framing.FRAME_END)
             {
                 return CreateInvalidResult(
                     normalizedFrame,
@@ -379,7 +379,7 @@ namespace MelsaVo.Protocols.DLT698.Framing
             int index =
                 Array.IndexOf(
                     rawFrame,
-                    (byte)0x68);
+                    DLT698Framing.FRAME_START);
 
             // An index of 0 means the frame is already aligned. -1 means there is no 0x68 at all,
             // and then the input is returned unchanged so the start-character check can report it.
