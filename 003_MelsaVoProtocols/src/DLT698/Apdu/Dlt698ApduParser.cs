@@ -86,8 +86,7 @@ namespace MelsaVo.Protocols.DLT698.Apdu
                 RawApdu = apduBytes,
 
                 ServiceType =
-                    Dlt698ServiceType.
-                        GetResponseNormal,
+                    Dlt698ServiceType.GetResponseNormal,
 
                 ServiceCode = serviceCode,
 
