@@ -14,7 +14,7 @@ public interface IProtocol
 
     event EventHandler<ProtocolParseResult> DataParsed;
 
-    byte[] BuildRequest(string command, Dictionary<string, object>? parameters = null);
+    byte[] BuildRequest(string command, Dictionary<string, object> parameters = null);
     ProtocolParseResult ParseResponse(byte[] data);
     bool ValidateFrame(byte[] data);
     string[] GetSupportedCommands();

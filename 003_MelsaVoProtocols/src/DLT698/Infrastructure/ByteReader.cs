@@ -1,5 +1,4 @@
 using System;
-using MelsaVo.Protocols.DLT698.Infrastructure;
 using MelsaVo.Protocols.DLT698.Model;
 
 namespace MelsaVo.Protocols.DLT698.Infrastructure
@@ -80,7 +79,7 @@ namespace MelsaVo.Protocols.DLT698.Infrastructure
             EnsureAvailable(count);
 
             var result = new byte[count];
-            System.Array.Copy(buffer, Position, result, 0, count);
+            Array.Copy(buffer, Position, result, 0, count);
             Position += count;
             return result;
         }
